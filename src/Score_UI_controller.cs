@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Text widgets mirror static strings that Score_Controller sets, so only one instance of each is
+/// meaningful.
+/// </summary>
+public class classic_level_text : MonoBehaviour {
+	Text txt;
+	public static string draw_text;
+
+	void Start () {
+		txt = gameObject.GetComponent<Text>();	
+	}
+
+	void Update () {
+		txt.text = draw_text;
+	}
+}
+
+public class classic_lives_text : MonoBehaviour {
+	Text txt;
+	public static string draw_text;
+
+	void Start () {
+		txt = gameObject.GetComponent<Text>();	
+	}
+
+	void Update () {
+		txt.text = draw_text;
+	}
+}
+
+
+/// <summary>
+/// Counters copied from static ints each frame.
+/// </summary>
+public class Info_Hits : MonoBehaviour {
+	Text txt;
+	public static int draw_text = 0;
+
+	void Start () {
+		txt = gameObject.GetComponent<Text>();	
+	}
+
+	void Update () {
+		txt.text = draw_text.ToString();
+	}
+}
+
+public class Info_Miss : MonoBehaviour {
+	Text txt;
+	public static int draw_text = 0;
+
+	void Start () {
+		txt = gameObject.GetComponent<Text>();	
+	}
+
+	void Update () {
+		txt.text = draw_text.ToString();
+	}
+}
+
+public class Info_Time : MonoBehaviour {
+	Text txt;
+	public static int draw_text = 0;
+
+	void Start () {
+		txt = gameObject.GetComponent<Text>();	
+	}
+
+	void Update () {
+		txt.text = draw_text.ToString();
+	}
+}
