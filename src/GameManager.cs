@@ -73,6 +73,28 @@ public class GameManager : MonoBehaviour {
 	public int difficulty { get; set; }
 	public string map { get; private set; }
 
+	/// <summary>
+	/// The round's figures by the rules of the results window: hits per shot in percent, seconds
+	/// played per shot, and hits times pointsPerHit less misses times pointsPerMiss plus the bonus.
+	/// </summary>
+	public float accuracy {
+		get {
+			return (float)Math.Round((positiveScore / totalShots) * 100f, 2);
+		}
+	}
+
+	public float timePerHit {
+		get {
+			return (float)Math.Round(((difficulty != 3 ? 180f : customParams[0]) - timer) / totalShots, 2);
+		}
+	}
+
+	public float GetScore() {
+		ModeMaps modeMap = modeMaps.Find(t => t.mode == gameMode);
+
+		return (int)positiveScore * modeMap.pointsPerHit - (int)negativeScore * modeMap.pointsPerMiss + additionalScore;
+	}
+
 	private GameObject currentModeController;
 
 	/// <summary>
