@@ -113,11 +113,17 @@ public static class Commands {
 		List<string> lines = new List<string>();
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UIBehaviour))) {
 			UIBehaviour ui = (UIBehaviour)o;
-			string text = ui is Text ? ((Text)ui).text : ui is InputField ? ((InputField)ui).text : null;
 			Dropdown d = ui as Dropdown;
-			if (d != null && d.value >= 0 && d.value < d.options.Count)
+			string text;
+			if (ui is Text)
+				text = ((Text)ui).text;
+			else if (ui is InputField)
+				text = ((InputField)ui).text;
+			else if (d != null && d.value >= 0 && d.value < d.options.Count)
 				text = d.options[d.value].text;
-			if (text != null && ui.enabled && Visible(ui.transform))
+			else
+				continue;
+			if (ui.enabled && Visible(ui.transform))
 				lines.Add(ui.name + ": " + text);
 		}
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))

@@ -88,7 +88,10 @@ public static class Scenes {
 
 	static void Register(string name, Action build) {
 		names.Add(name);
-		Engine.RegisterScene(name, build);
+		Engine.RegisterScene(name, () => {
+			built.RemoveAll(go => go == null);
+			build();
+		});
 	}
 
 	/// <summary>
@@ -97,8 +100,6 @@ public static class Scenes {
 	/// </summary>
 	public static void Boot(string scene) {
 		Engine.Reset();
-		// Reset drops the objects without OnDisable, so their Messenger listeners go here.
-		MessengerInternal.eventTable.Clear();
 		built.Clear();
 		wiring.Clear();
 		Commands.Reset();
@@ -722,6 +723,8 @@ public static class Scenes {
 		Choices(typeof(DifficultyField_cotroller), settings, "low", "medium", "high");
 		Choices(typeof(GameSens_controller), settings, "CS:GO", "Overwatch", "Battlefield 4", "Paladins");
 		Choices(typeof(LevelSelect_controller), settings, oldLevels[row]);
+		// A closed panel: `call OldSettings SetActive true` opens it.
+		settings.SetActive(false);
 	}
 
 	/// <summary>

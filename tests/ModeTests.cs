@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ModeTests : RoundTest {
+	// Job 4: one target at a time; a hit hides it and another one, never the same, comes up.
+	[Fact]
+	public void SimpleShowsOneTargetAtATime() {
+		Round("simple_a_plant");
+		for (int i = 0; i < 12; i++) {
+			GameObject hit = Targets().Single();
+			Shoot();
+			Assert.False(hit.activeSelf);
+			Assert.NotSame(hit, Targets().Single());
+		}
+		Assert.Equal("12", Shown("positiveScore"));
+	}
+
+	// Job 5: the target moves sideways and stays after a hit.
+	[Fact]
+	public void StrafingTargetMovesAndStays() {
+		Round("strafing_hall");
+		Transform t = Obj("strafingTarget").transform;
+		Vector3 start = t.position;
+		float side = 0;
+		for (int i = 0; i < 60; i++) {
+			Run("wait 0.016");
+			side = Math.Max(side, Math.Abs(t.position.z - start.z));
+			Assert.Equal(start.y, t.position.y, 3);
+		}
+		Assert.True(side > 1);
+		Shoot("strafingTarget");
+		Assert.Equal("1", Shown("positiveScore"));
+		Assert.True(Obj("strafingTarget").activeSelf);
+	}
+
+	// Job 6: lives and level texts, miss marks for 4 s, a shrunk target costs a life, the level rises, no lives ends the round.
+	[Fact]
+	public void ClassicLivesLevelsAndMissMarks() {
+		Round("classic_hall");
+		Assert.Equal("LIVES: 5", Shown("lifesText"));
+		Assert.Equal("LEVEL: 1", Shown("levelText"));
+		Assert.Equal(2, Targets().Length);
+		Shoot("missSpot");
+		Assert.NotNull(Obj("MissMark(Clone)"));
+		Run("wait 4");
+		Assert.Throws<ArgumentException>(() => Obj("MissMark(Clone)"));
+		Until(() => Shown("lifesText") != "LIVES: 5", 2);
+		Assert.Equal("LIVES: 3", Shown("lifesText"));
+		for (int i = 0; i < 100 && Shown("levelText") == "LEVEL: 1"; i++)
+			foreach (GameObject t in Targets())
+				Shoot(t.name);
+		Assert.Equal("LEVEL: 2", Shown("levelText"));
+		Assert.Equal("LIVES: 5", Shown("lifesText"));
+		Run("wait 0.1");
+		Assert.Equal(3, Targets().Length);
+		Until(() => Shown("totalShots") != null, 15);
+		Assert.Equal("LIVES: 0", Shown("lifesText"));
+	}
+
+	// Job 7: shotsPerLaunch shots, then the gun stops and clicks empty until the next launch.
+	[Fact]
+	public void PentaGunStopsAfterItsShots() {
+		Round("penta_a_plant");
+		for (int i = 0; i < 5; i++)
+			Shoot("missSpot");
+		StringWriter heard = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(heard);
+		try {
+			Shoot("missSpot");
+		} finally {
+			Console.SetError(error);
+		}
+		Assert.Contains("plays empty_click", heard.ToString());
+		Assert.Equal("5", Shown("negativeScore"));
+		Run("wait 1");
+		Shoot("missSpot");
+		Assert.Equal("6", Shown("negativeScore"));
+	}
+
+	// Job 8: a near miss adds points and a popup; a shot while the target hides shows the miss popup.
+	[Fact]
+	public void ReflexNearMissScoresAndPopsUp() {
+		Round("reflex_hall");
+		Until(() => Obj("reflexTarget").activeInHierarchy);
+		AimAt(Near(Obj("reflexTarget").transform.position));
+		Run("click", "wait 0.1");
+		float bonus = GameManager.getInstance.additionalScore;
+		Assert.InRange(bonus, 40, 60);
+		Assert.Equal("+" + (bonus - 25), Shown("ReflexScore(Clone)"));
+		Assert.Equal("1", Shown("negativeScore"));
+		Run("wait 2");
+		Until(() => !Obj("reflexTarget").activeInHierarchy);
+		AimAt(Obj("reflexTarget").transform.position);
+		Run("click", "wait 0.1");
+		Assert.Equal("-25", Shown("ReflexScore(Clone)"));
+		Assert.Equal(bonus, GameManager.getInstance.additionalScore);
+	}
+
+	// Job 9: a target every 0.8 s; the round ends once the pool has none left.
+	[Fact]
+	public void FastAimEndsWhenPoolRunsOut() {
+		Round("fast_aim_hall", "wait 3.1");
+		Assert.Single(Targets());
+		Run("wait 7.5");
+		Assert.Equal(10, Targets().Length);
+		Assert.Null(Shown("totalShots"));
+		Run("wait 0.8");
+		Assert.Equal("0", Shown("totalShots"));
+		Assert.Equal("NaN %", Shown("accuracy"));
+		Assert.Empty(Targets());
+	}
+
+	// Job 10: holding the beam on the target scores 10 per second, off it misses 10 per second.
+	[Fact]
+	public void LightningGunScoresTimeOnTarget() {
+		Round("lightning_gun_hall");
+		Run("hold mouse0");
+		for (int i = 0; i < 120; i++)
+			Run("aim lightningTarget", "wait 0.016");
+		Assert.InRange(int.Parse(Shown("positiveScore")), 19, 20);
+		Run("aim missSpot", "wait 1");
+		Assert.InRange(int.Parse(Shown("negativeScore")), 9, 10);
+	}
+
+	// Job 11: falling targets launched one after another and gone after 4 s; right click cycles the scope.
+	[Fact]
+	public void SniperLaunchesFallingTargetsAndZooms() {
+		Round("sniper_range");
+		Until(() => Targets().Any(t => t.name == "FallingTarget(Clone)"), 3);
+		GameObject fall = Targets().Single();
+		Vector3 start = fall.transform.position;
+		Run("wait 1");
+		Assert.NotEqual(start, fall.transform.position);
+		Shoot("FallingTarget(Clone)");
+		Assert.Equal("1", Shown("positiveScore"));
+		Run("wait 3");
+		Assert.True(fall == null);
+		Until(() => Targets().Length == 1, 2);
+		Assert.NotSame(fall, Targets().Single());
+		float[] fov = new float[3];
+		for (int i = 0; i < 3; i++) {
+			Run("click 1", "wait 0.1");
+			fov[i] = Camera.main.fieldOfView;
+			Assert.Equal(i < 2, Obj("sniperScope").activeInHierarchy);
+		}
+		Assert.Equal(new[] { 15f, 7.5f, 60f }, fov);
+	}
+
+	// Job 12: the 360 target moves around the player.
+	[Fact]
+	public void Classic360TargetMoves() {
+		Play("classic_360", "wait 0.1");
+		Vector3 start = Obj("classic360Target").transform.position;
+		Run("wait 2");
+		Assert.True(Vector3.Distance(start, Obj("classic360Target").transform.position) > 0.1f);
+	}
+}
