@@ -373,6 +373,8 @@ public static class Scenes {
 	static ResultWindow Results(GameObject root) {
 		ResultWindow w = Comp<ResultWindow>("ResultWindow", root);
 		Texts(w, w.gameObject);
+		// Its CSV button: AddStatisticCSV with the map.
+		w.gameObject.AddComponent<StatisticsCSV>();
 		w.gameObject.SetActive(false);
 		return w;
 	}

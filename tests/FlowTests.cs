@@ -209,7 +209,7 @@ public class FlowTests : RoundTest {
 	public void LeavingPausedRoundClearsIt() {
 		Round("simple_a_plant");
 		Run("press Escape", "wait 0.1", "call GameManager ToMainMenu", "wait 0.5", "press R", "wait 190");
-		Assert.Empty(new[] { "pauseTitle", "timer", "message", "totalShots" }.Select(Shown).Where(t => t != null));
+		Assert.All(new[] { "pauseTitle", "timer", "message", "totalShots" }, n => Assert.Null(Shown(n)));
 		Assert.False(File.Exists(GameFile("statistic.dat")));
 		Run("call ModeSelectWindow Play", "wait 0.5", "press R", "wait 3.5");
 		Shoot();
