@@ -130,24 +130,6 @@ namespace UnityEngine {
 			return found.ToArray();
 		}
 
-		// Depth first, on active objects only.
-		public T GetComponentInChildren<T>() {
-			if (!activeInHierarchy) {
-				return default(T);
-			}
-			T own = GetComponent<T>();
-			if (own != null) {
-				return own;
-			}
-			foreach (Transform child in m_transform.m_children) {
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null) {
-					return found;
-				}
-			}
-			return default(T);
-		}
-
 		public void SendMessage(string methodName) {
 			Engine.SendMessage(this, methodName, null, false);
 		}
@@ -175,13 +157,5 @@ namespace UnityEngine {
 			return found.ToArray();
 		}
 
-		public static GameObject Find(string name) {
-			foreach (GameObject go in Engine.LiveObjects()) {
-				if (go.name == name && go.activeInHierarchy) {
-					return go;
-				}
-			}
-			return null;
-		}
 	}
 }

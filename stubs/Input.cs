@@ -33,9 +33,7 @@ namespace UnityEngine {
 
 		static bool[] mouseHeld = new bool[mouseButtons];
 		static bool[] mousePressedSince = new bool[mouseButtons];
-		static bool[] mouseReleasedSince = new bool[mouseButtons];
 		static bool[] mouseDown = new bool[mouseButtons];
-		static bool[] mouseUp = new bool[mouseButtons];
 
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 
@@ -57,10 +55,6 @@ namespace UnityEngine {
 
 		public static bool GetMouseButtonDown(int button) {
 			return button >= 0 && button < mouseButtons && mouseDown[button];
-		}
-
-		public static bool GetMouseButtonUp(int button) {
-			return button >= 0 && button < mouseButtons && mouseUp[button];
 		}
 
 		// "Mouse X", "Mouse Y": the movement set for this frame; 0 when none was set.
@@ -95,8 +89,6 @@ namespace UnityEngine {
 		public static void SetMouseButton(int button, bool isHeld) {
 			if (isHeld && !mouseHeld[button]) {
 				mousePressedSince[button] = true;
-			} else if (!isHeld && mouseHeld[button]) {
-				mouseReleasedSince[button] = true;
 			}
 			mouseHeld[button] = isHeld;
 		}
@@ -112,9 +104,7 @@ namespace UnityEngine {
 			releasedSince = new HashSet<KeyCode>();
 			for (int i = 0; i < mouseButtons; i++) {
 				mouseDown[i] = mousePressedSince[i];
-				mouseUp[i] = mouseReleasedSince[i];
 				mousePressedSince[i] = false;
-				mouseReleasedSince[i] = false;
 			}
 		}
 
@@ -123,7 +113,6 @@ namespace UnityEngine {
 			up.Clear();
 			for (int i = 0; i < mouseButtons; i++) {
 				mouseDown[i] = false;
-				mouseUp[i] = false;
 			}
 			axes.Clear();
 		}
@@ -137,9 +126,7 @@ namespace UnityEngine {
 			for (int i = 0; i < mouseButtons; i++) {
 				mouseHeld[i] = false;
 				mousePressedSince[i] = false;
-				mouseReleasedSince[i] = false;
 				mouseDown[i] = false;
-				mouseUp[i] = false;
 			}
 			axes.Clear();
 		}

@@ -384,23 +384,6 @@ namespace UnityEngine {
 			return Clamp(value, 0f, 1f);
 		}
 
-		// t is clamped to 0..1.
-		public static float Lerp(float a, float b, float t) {
-			return a + (b - a) * Clamp01(t);
-		}
-
-		public static float Abs(float f) {
-			return Math.Abs(f);
-		}
-
-		public static float Min(float a, float b) {
-			return a < b ? a : b;
-		}
-
-		public static float Max(float a, float b) {
-			return a > b ? a : b;
-		}
-
 		// Halves go to the even number, as Math.Round does.
 		public static int RoundToInt(float f) {
 			return (int)Math.Round(f);
@@ -408,10 +391,6 @@ namespace UnityEngine {
 
 		public static int CeilToInt(float f) {
 			return (int)Math.Ceiling(f);
-		}
-
-		public static int FloorToInt(float f) {
-			return (int)Math.Floor(f);
 		}
 
 		internal static string Format(float f) {

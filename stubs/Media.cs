@@ -112,18 +112,7 @@ namespace UnityEngine {
 		public float volume = 1f;
 		public bool loop;
 
-		public bool isPlaying { get; private set; }
-
 		public void Play() {
-			isPlaying = clip != null;
-			Report(clip, volume);
-		}
-
-		public void Stop() {
-			isPlaying = false;
-		}
-
-		public void PlayOneShot(AudioClip clip) {
 			Report(clip, volume);
 		}
 

@@ -122,9 +122,5 @@ namespace UnityEngine {
 			return result;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object {
-			Object[] found = FindObjectsOfType(typeof(T));
-			return found.Length > 0 ? (T)found[0] : null;
-		}
 	}
 }

@@ -41,9 +41,6 @@ namespace UnityEngine {
 			this.size = size;
 		}
 
-		public Vector3 extents { get { return size * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
 	}
 
 	public static class Physics {

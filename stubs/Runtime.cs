@@ -20,11 +20,7 @@ namespace UnityEngine {
 			get { return Step * timeScale; }
 		}
 
-		public static float unscaledDeltaTime {
-			get { return Step; }
-		}
-
-		public static int frameCount {
+		internal static int frameCount {
 			get { return s_frameCount; }
 		}
 

@@ -9,12 +9,11 @@ using Newtonsoft.Json.Serialization;
 namespace UnityEngine {
 
 	// Kept in $HOME/.playerprefs.json: read on first use, written by Save. Each key holds one value,
-	// an int, a float or a string; reading it as another type gives the default.
+	// an int or a float; reading it as the other type gives the default.
 	public static class PlayerPrefs {
 		class Store {
 			public Dictionary<string, int> ints = new Dictionary<string, int>();
 			public Dictionary<string, float> floats = new Dictionary<string, float>();
-			public Dictionary<string, string> strings = new Dictionary<string, string>();
 		}
 
 		static Store store;
@@ -50,9 +49,6 @@ namespace UnityEngine {
 					if (store.floats == null) {
 						store.floats = new Dictionary<string, float>();
 					}
-					if (store.strings == null) {
-						store.strings = new Dictionary<string, string>();
-					}
 				}
 				return store;
 			}
@@ -60,7 +56,7 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) {
 			Store s = Data;
-			return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
+			return s.ints.ContainsKey(key) || s.floats.ContainsKey(key);
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) {
@@ -73,11 +69,6 @@ namespace UnityEngine {
 			return Data.floats.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
-		public static string GetString(string key, string defaultValue = "") {
-			string value;
-			return Data.strings.TryGetValue(key, out value) ? value : defaultValue;
-		}
-
 		public static void SetInt(string key, int value) {
 			Remove(key);
 			Data.ints[key] = value;
@@ -88,24 +79,10 @@ namespace UnityEngine {
 			Data.floats[key] = value;
 		}
 
-		public static void SetString(string key, string value) {
-			Remove(key);
-			Data.strings[key] = value;
-		}
-
 		static void Remove(string key) {
 			Store s = Data;
 			s.ints.Remove(key);
 			s.floats.Remove(key);
-			s.strings.Remove(key);
-		}
-
-		// Empties the keys in memory; the file follows on Save.
-		public static void DeleteAll() {
-			Store s = Data;
-			s.ints.Clear();
-			s.floats.Clear();
-			s.strings.Clear();
 		}
 
 		public static void Save() {

@@ -140,41 +140,6 @@ namespace UnityEngine {
 			return Divide(Quaternion.Inverse(m_localRotation) * (inParent - m_localPosition), m_localScale);
 		}
 
-		public Vector3 TransformDirection(Vector3 d) {
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d) {
-			return Quaternion.Inverse(rotation) * d;
-		}
-
-		public int childCount {
-			get { return m_children.Count; }
-		}
-
-		public Transform GetChild(int index) {
-			return m_children[index];
-		}
-
-		// A child by name, or a path of names separated by '/'.
-		public Transform Find(string n) {
-			Transform t = this;
-			foreach (string part in n.Split('/')) {
-				Transform next = null;
-				foreach (Transform child in t.m_children) {
-					if (child.name == part) {
-						next = child;
-						break;
-					}
-				}
-				if (next is null) {
-					return null;
-				}
-				t = next;
-			}
-			return t;
-		}
-
 		public Transform root {
 			get {
 				Transform t = this;

@@ -23,7 +23,6 @@ namespace XInputDotNetPure {
 		public ButtonState X { get; internal set; }
 		public ButtonState Y { get; internal set; }
 		public ButtonState Start { get; internal set; }
-		public ButtonState Back { get; internal set; }
 		public ButtonState LeftShoulder { get; internal set; }
 		public ButtonState RightShoulder { get; internal set; }
 	}
@@ -61,7 +60,7 @@ namespace XInputDotNetPure {
 			public float leftX, leftY, rightX, rightY;
 		}
 
-		static readonly string[] buttonNames = { "A", "B", "X", "Y", "Start", "Back", "LeftShoulder", "RightShoulder" };
+		static readonly string[] buttonNames = { "A", "B", "X", "Y", "Start", "LeftShoulder", "RightShoulder" };
 
 		static Pad[] pads = NewPads();
 
@@ -80,7 +79,6 @@ namespace XInputDotNetPure {
 				X = State(pad, "X"),
 				Y = State(pad, "Y"),
 				Start = State(pad, "Start"),
-				Back = State(pad, "Back"),
 				LeftShoulder = State(pad, "LeftShoulder"),
 				RightShoulder = State(pad, "RightShoulder")
 			};
@@ -103,7 +101,7 @@ namespace XInputDotNetPure {
 			pads[(int)playerIndex].connected = connected;
 		}
 
-		// name: A, B, X, Y, Start, Back, LeftShoulder or RightShoulder (any letter case).
+		// name: A, B, X, Y, Start, LeftShoulder or RightShoulder (any letter case).
 		public static void SetButton(PlayerIndex playerIndex, string name, bool pressed) {
 			string button = Array.Find(buttonNames, n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
 			if (button == null) {

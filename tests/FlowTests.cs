@@ -40,6 +40,17 @@ public abstract class RoundTest : GameTest {
 		Run("aim " + target, "click", "wait 0.1");
 	}
 
+	// A reflex round with one shot just beside the target; gives the bonus it scored.
+	protected static float ReflexNearMiss() {
+		Round("reflex_hall");
+		Until(() => Obj("reflexTarget").activeInHierarchy);
+		AimAt(Near(Obj("reflexTarget").transform.position));
+		Run("click", "wait 0.1");
+		float bonus = GameManager.getInstance.additionalScore;
+		Assert.InRange(bonus, 40, 60);
+		return bonus;
+	}
+
 	protected static void Menu(int mode, string difficulty, params string[] lines) {
 		Play("main_menu", "wait 0.1", "call MainMenu SetActive false", "call ModeSelectWindow SetActive true", "call ModeSelectWindow ShowGameMode " + mode, "call ModeSelectWindow Set" + difficulty + "Difficulty");
 		Run(lines);
@@ -189,12 +200,7 @@ public class FlowTests : RoundTest {
 	// Rule: the score adds the reflex bonus: hits x pointsPerHit - misses x pointsPerMiss + additionalScore.
 	[Fact]
 	public void ScoreAddsBonusInWindowAndGameManager() {
-		Round("reflex_hall");
-		Until(() => Obj("reflexTarget").activeInHierarchy);
-		AimAt(Near(Obj("reflexTarget").transform.position));
-		Run("click", "wait 0.1");
-		float bonus = GameManager.getInstance.additionalScore;
-		Assert.InRange(bonus, 40, 60);
+		float bonus = ReflexNearMiss();
 		Until(() => Obj("reflexTarget").activeInHierarchy);
 		Shoot("reflexTarget");
 		Run("wait 181");

@@ -84,12 +84,7 @@ public class ModeTests : RoundTest {
 	// Job 8: a near miss adds points and a popup; a shot while the target hides shows the miss popup.
 	[Fact]
 	public void ReflexNearMissScoresAndPopsUp() {
-		Round("reflex_hall");
-		Until(() => Obj("reflexTarget").activeInHierarchy);
-		AimAt(Near(Obj("reflexTarget").transform.position));
-		Run("click", "wait 0.1");
-		float bonus = GameManager.getInstance.additionalScore;
-		Assert.InRange(bonus, 40, 60);
+		float bonus = ReflexNearMiss();
 		Assert.Equal("+" + (bonus - 25), Shown("ReflexScore(Clone)"));
 		Assert.Equal("1", Shown("negativeScore"));
 		Run("wait 2");
