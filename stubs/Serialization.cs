@@ -53,39 +53,34 @@ namespace UnityEngine {
 
 		// Public or [SerializeField] fields of serializable types, bases included.
 		static FieldInfo[] PublicFields(Type type) {
-			FieldInfo[] cached;
-			if (publicFields.TryGetValue(type, out cached)) {
-				return cached;
-			}
-			List<FieldInfo> list = new List<FieldInfo>();
-			for (Type t = type; t != null && !IsCore(t); t = t.BaseType) {
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!Skipped(f) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && CanSerialize(f.FieldType, false)) {
-						list.Add(f);
-					}
-				}
-			}
-			cached = list.ToArray();
-			publicFields[type] = cached;
-			return cached;
+			return Fields(type, publicFields, (t, f) => Serialized(f));
 		}
 
 		// What a clone gets: the serialized fields of scripts, every field of the engine's own types.
 		static FieldInfo[] CopiedFields(Type type) {
+			return Fields(type, copiedFields, (t, f) => t.Assembly == engine ? !typeof(Delegate).IsAssignableFrom(f.FieldType) : Serialized(f));
+		}
+
+		static bool Serialized(FieldInfo f) {
+			return !Skipped(f) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && CanSerialize(f.FieldType, false);
+		}
+
+		// The instance fields of type and its bases below the core types that keep takes, cached.
+		static FieldInfo[] Fields(Type type, Dictionary<Type, FieldInfo[]> cache, Func<Type, FieldInfo, bool> keep) {
 			FieldInfo[] cached;
-			if (copiedFields.TryGetValue(type, out cached)) {
+			if (cache.TryGetValue(type, out cached)) {
 				return cached;
 			}
 			List<FieldInfo> list = new List<FieldInfo>();
 			for (Type t = type; t != null && !IsCore(t); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (t.Assembly == engine ? !typeof(Delegate).IsAssignableFrom(f.FieldType) : !Skipped(f) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && CanSerialize(f.FieldType, false)) {
+					if (keep(t, f)) {
 						list.Add(f);
 					}
 				}
 			}
 			cached = list.ToArray();
-			copiedFields[type] = cached;
+			cache[type] = cached;
 			return cached;
 		}
 
