@@ -76,6 +76,9 @@ public static class Commands {
 			case "pad":
 				Pad(arg);
 				break;
+			case "weapon":
+				shooting.weapon_type = int.Parse(arg);
+				break;
 			case "call":
 				Call(Find(arg), w[2], w.Length > 3 ? w[3] : null);
 				break;
@@ -256,8 +259,7 @@ public static class Commands {
 
 	/// <summary>
 	/// Sets an input field's text, a slider's value, a toggle (true/false) or a dropdown's index,
-	/// then calls what the control is wired to, and what the sliders, toggles and dropdowns whose
-	/// value that call changed are wired to.
+	/// then calls what the control is wired to.
 	/// </summary>
 	static void Set(GameObject go, string value) {
 		InputField field = go.GetComponent<InputField>();
@@ -268,7 +270,6 @@ public static class Commands {
 		if (control == null)
 			throw new ArgumentException(go.name + " is no input field, slider, toggle or dropdown");
 		Ui(() => {
-			Dictionary<Component, object> before = Scenes.wiring.Keys.Where(c => c != null && !(c is InputField)).ToDictionary(c => c, Value);
 			if (field != null)
 				field.text = value;
 			else if (slider != null)
@@ -280,10 +281,7 @@ public static class Commands {
 			Action wired;
 			if (Scenes.wiring.TryGetValue(control, out wired))
 				wired();
-			foreach (KeyValuePair<Component, object> c in before)
-				if (c.Key != control && !Equals(Value(c.Key), c.Value))
-					Scenes.wiring[c.Key]();
-		});
+		}, control);
 	}
 
 	static object Value(Component c) {
@@ -313,13 +311,23 @@ public static class Commands {
 		});
 	}
 
-	static void Ui(Action action) {
+	/// <summary>
+	/// A UI event, after which what the sliders, toggles and dropdowns whose value it changed are
+	/// wired to runs too (control's own wiring aside), as the engine calls it on each new value.
+	/// </summary>
+	static void Ui(Action action, Component control = null) {
 		if (events == null) {
 			GameObject go = new GameObject("EventSystem");
 			UnityEngine.Object.DontDestroyOnLoad(go);
 			events = go.AddComponent<UiEvents>();
 		}
-		events.queue.Add(action);
+		events.queue.Add(() => {
+			Dictionary<Component, object> before = Scenes.wiring.Keys.Where(c => c != null && !(c is InputField)).ToDictionary(c => c, Value);
+			action();
+			foreach (KeyValuePair<Component, object> c in before)
+				if (c.Key != control && c.Key != null && !Equals(Value(c.Key), c.Value))
+					Scenes.wiring[c.Key]();
+		});
 	}
 }
 

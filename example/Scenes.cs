@@ -82,7 +82,7 @@ public static class Scenes {
 		for (int row = 1; row < oldLevels.Length; row++) {
 			int mode = row;
 			foreach (string level in oldLevels[row])
-				Register(level, () => OldLevel(mode));
+				Register(level, () => OldLevel(mode, level));
 		}
 	}
 
@@ -309,11 +309,12 @@ public static class Scenes {
 		Comp<HighScoresManager>("HighScoresManager");
 		Keep<StatsManager>("StatsManager").maxCapacity = 10;
 		Keep<GamepadInput>("GamepadInput");
+		Keep<SaveLoadManager>("SaveLoadManager");
 
 		crosshairs = Words("crosshair_1", "crosshair_2", "crosshair_circle", "crosshair_dot", "crosshair_none").Select(Art<Sprite>).ToList();
 		gm.weaponsManager = Weapons();
 		gm.gameUI = GameUi(gm.gameObject);
-		gm.resultWindow = Results(gm.gameObject);
+		gm.resultWindow = Results(gm.gameUI.gameObject);
 		gm.optionsWindow = Options(gm.gameObject);
 	}
 
@@ -608,8 +609,8 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// A range looking along -z, as SniperMode places its targets: falling targets thrown sideways
-	/// 60 away, the silhouette 80 away, the scaling target's board at the back.
+	/// A range looking along -z, as SniperMode places its targets: falling targets thrown down and
+	/// aside 60 away, the silhouette 80 away, the scaling target's board at the back.
 	/// </summary>
 	static void SniperRange(string map) {
 		Block("rangeBackWall", new Vector3(0, 20, -171), new Vector3(300, 60, 0.2f));
@@ -619,13 +620,14 @@ public static class Scenes {
 		SniperMode mode = ModeController<SniperMode>("SniperMode");
 		mode.pauseBetweenTargets = 1;
 		mode.fallTargetPlaces = new[] { Obj("fallPlaceLeft", null, new Vector3(20, 12, -60)).transform, Obj("fallPlaceRight", null, new Vector3(-20, 12, -60)).transform };
-		mode.fallTargetPlaces[1].rotation = Quaternion.Euler(0, 180, 0);
+		mode.fallTargetPlaces[0].rotation = Quaternion.Euler(0, 0, 30);
+		mode.fallTargetPlaces[1].rotation = Quaternion.Euler(0, 180, 30);
 		mode.fallingTargetPrefab = Prefab(() => {
 			GameObject go = TargetObj("FallingTarget", null, Vector3.zero, 200);
 			go.AddComponent<FallingTarget>().gravity = 2.5f;
 			return go;
 		});
-		mode.scalingTarget = Pool("sniperScalingTarget", 1, Obj("sniperBoard", null, new Vector3(0, 5, 0)), null, 10, 300)[0];
+		mode.scalingTarget = Pool("sniperScalingTarget", 1, Obj("sniperBoard", null, new Vector3(0, 12, 0)), null, 10, 300)[0];
 		SilouetteTarget silhouette = TargetObj("silouetteTarget", null, new Vector3(0, 1, -80), 200).AddComponent<SilouetteTarget>();
 		silhouette.sniperMode = mode;
 		// Offsets from where it stands: it rises from cover and sinks back, or rises and walks aside.
@@ -664,15 +666,19 @@ public static class Scenes {
 	// ---- the older generation ----
 
 	/// <summary>
-	/// An older level: the controllers, the targets of its mode (row of GameController.levels),
-	/// the player with the gun, the HUD and the older settings widgets. Its wall is at x = -18.5,
-	/// behind where target_controller puts its targets.
+	/// An older level: the controllers, told the level as the older level menu did, the targets of
+	/// its mode (row of GameController.levels), the player with the gun, the HUD and the older
+	/// settings widgets. Its wall is at x = -18.5, behind where target_controller puts its targets,
+	/// and its untagged floor covers the targets parked at y = -20.
 	/// </summary>
-	static void OldLevel(int row) {
+	static void OldLevel(int row, string level) {
 		GameController game = Comp<GameController>("GameController", null, null, "Game_Controller");
 		game.gameObject.AddComponent<AudioSource>();
 		game.music_track = new AudioClip("music_track");
 		game.SetGameMode(row);
+		GameController.old_game_mode = row;
+		GameController.level_name = level;
+		GameController.old_level = Array.IndexOf(oldLevels[row], level);
 
 		Scene_Controller scene = Comp<Scene_Controller>("Scene_Controller");
 		scene.gameObject.AddComponent<AudioSource>();
@@ -688,6 +694,7 @@ public static class Scenes {
 		scene.fa_target = Prefab(() => OldTarget("FastAimTarget", Vector3.zero, debris, impact)).transform;
 
 		Wall("oldWall", new Vector3(-18.5f, 5, 0), 40, 20);
+		Comp<BoxCollider>("oldFloor", null, new Vector3(-9, 0, 0)).size = new Vector3(20, 0.2f, 40);
 		Obj("missSpot", null, new Vector3(-18.5f, 12, 15));
 		if (row == 1)
 			for (int i = 0; i < 4; i++)

@@ -51,8 +51,7 @@ public class GameManager : MonoBehaviour {
 	public Language language { get; private set; }
 
 	/// <summary>
-	/// Setting this also freezes or resumes game time through Time.timeScale. PauseGame only sets
-	/// the flag and leaves the time scale as it is.
+	/// Setting this also freezes or resumes game time through Time.timeScale.
 	/// </summary>
 	public bool Pause {
 		get {
@@ -250,7 +249,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void PauseGame(bool value) {
-		pause = value;
+		Pause = value;
 	}
 	
 	public void CloseApplication() {

@@ -301,10 +301,11 @@ public partial class OptionsManager : MonoBehaviour
         {
             currentGame = PlayerPrefs.GetInt("saved_game_sens");
             sensitivitySets = new List<SensitivitySet>();
-            // One saved sensitivity value seeds all three games.
+            // One saved sensitivity value seeds all four games.
             sensitivitySets.Add(new SensitivitySet() { game = Game.cs_go, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity") });
             sensitivitySets.Add(new SensitivitySet() { game = Game.overwatch, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity") });
             sensitivitySets.Add(new SensitivitySet() { game = Game.battlefield4, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity") });
+            sensitivitySets.Add(new SensitivitySet() { game = Game.paladins, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity") });
         }
         else
         {
@@ -313,6 +314,7 @@ public partial class OptionsManager : MonoBehaviour
             sensitivitySets.Add(new SensitivitySet() { game = Game.cs_go, mouseSensitivity = 3f });
             sensitivitySets.Add(new SensitivitySet() { game = Game.overwatch, mouseSensitivity = 3f });
             sensitivitySets.Add(new SensitivitySet() { game = Game.battlefield4, mouseSensitivity = 3f });
+            sensitivitySets.Add(new SensitivitySet() { game = Game.paladins, mouseSensitivity = 3f });
         }
 
         if (PlayerPrefs.HasKey("saved_cross_type") && usePlayerPrefs)

@@ -48,7 +48,7 @@ public class PlayerCameraLook : MonoBehaviour
 //----------------------------------------------------------------
     void ShotRegister()
     {
-        if(GameManager.getInstance.gameMode != GameMode.lightning_gun)
+        if(GameManager.getInstance.gameMode != GameMode.lightning_gun && OptionsManager.getInstnce.recoilEnable)
         {
             Recoil();
         }
@@ -115,7 +115,7 @@ public class PlayerCameraLook : MonoBehaviour
         if (recoil - recoilTimer > 0)
         {
             recoilPos = new Vector3(OptionsManager.getInstnce.recoilForce + cameraPivot.transform.localEulerAngles.x - 360, Random.Range(-OptionsManager.getInstnce.recoilForce / 2, OptionsManager.getInstnce.recoilForce / 2), 0);
-            recoil = 0.3f + (recoil - recoilTimer);
+            recoil = OptionsManager.getInstnce.recoilRecoveryTime + (recoil - recoilTimer);
             // Caps the stacked kick at three times recoilForce and lengthens the recovery to 0.8
             // s.
             if (recoilPos.x < OptionsManager.getInstnce.recoilForce*3)
@@ -126,7 +126,7 @@ public class PlayerCameraLook : MonoBehaviour
         }
         else
         {
-            recoil = 0.3f;
+            recoil = OptionsManager.getInstnce.recoilRecoveryTime;
             recoilPos = new Vector3(OptionsManager.getInstnce.recoilForce, Random.Range(-OptionsManager.getInstnce.recoilForce / 2, OptionsManager.getInstnce.recoilForce / 2), 0);
         }
         // Restarts the recovery from full kick.

@@ -74,6 +74,10 @@ public class ResultWindow : MonoBehaviour
             case GameMode.strafing:
                 mode.text = LoadTables.instance.GetText("btn_strafing");
                 break;
+
+            case GameMode.sniper:
+                mode.text = LoadTables.instance.GetText("btn_sniper");
+                break;
         }
 
         totalShots.text = ((Int32)GameManager.getInstance.totalShots).ToString();

@@ -47,6 +47,7 @@ public class SniperMode : MonoBehaviour, IMode
         silouetteTarget.gameObject.SetActive(false);
         scalingTarget.gameObject.SetActive(false);
         modeStarted = false;
+        GameUI.getInstance.ResetSniperScope();
     }
     void BreakMode()
     {//при смерти
@@ -92,9 +93,7 @@ public class SniperMode : MonoBehaviour, IMode
     }
     void LaunchNext()
     {
-        // The int overload of Random.Range excludes its upper bound, so this always returns 0.
-        // Only falling targets are launched.
-        switch (UnityEngine.Random.Range(0, 1))
+        switch (UnityEngine.Random.Range(0, 3))
         {
             case 0:
                 LaunchFallTarget();

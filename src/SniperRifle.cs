@@ -4,9 +4,6 @@ public class SniperRifle : MonoBehaviour
 {
     public float fireRate;
 
-    int positiveScore = 0;
-    int negativeScore = 0;
-
     /// <summary>
     /// Only enables or disables the component; pts is ignored.
     /// </summary>
@@ -17,7 +14,7 @@ public class SniperRifle : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown(0) && GameManager.getInstance.gameStarted && !GameManager.getInstance.Pause)
         {
             Fire();
         }
@@ -31,8 +28,8 @@ public class SniperRifle : MonoBehaviour
 
     /// <summary>
     /// Casts from the screen centre up to 1000 units. Obstacle hits count as negative and Target
-    /// hits as positive; other hits and misses count nothing, and totalShots counts only the tagged
-    /// hits.
+    /// hits as positive and are told "Hit"; other hits and misses count nothing, and totalShots
+    /// counts only the tagged hits.
     /// </summary>
     void Fire()
     {
@@ -42,13 +39,11 @@ public class SniperRifle : MonoBehaviour
         {
             switch(hit.collider.tag)
             {
-                case "Obstacle": negativeScore++; break;
-                case "Target": positiveScore++; break;
+                case "Obstacle": GameManager.getInstance.negativeScore++; break;
+                case "Target": GameManager.getInstance.positiveScore++; hit.collider.SendMessage("Hit"); break;
             }
         }
 
-        GameManager.getInstance.positiveScore = positiveScore;
-        GameManager.getInstance.negativeScore = negativeScore;
-        GameManager.getInstance.totalShots = positiveScore + negativeScore;
+        GameManager.getInstance.totalShots = GameManager.getInstance.positiveScore + GameManager.getInstance.negativeScore;
     }
 }

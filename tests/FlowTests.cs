@@ -125,6 +125,8 @@ public class FlowTests : RoundTest {
 		Assert.Equal("PAUSE", Shown("pauseTitle"));
 		Shoot("missSpot");
 		Assert.Equal("1", Shown("negativeScore"));
+		Run("wait 5");
+		Assert.Equal("179", Shown("timer"));
 		Run("press Escape", "wait 0.1");
 		Assert.Null(Shown("pauseTitle"));
 		Run("wait 178.3");
@@ -178,6 +180,8 @@ public class FlowTests : RoundTest {
 		Assert.Equal("-50", Shown("totalScore"));
 		Assert.Equal("250", Shown("bestScore"));
 		Assert.Contains("\"totalShots\":5.0", File.ReadAllText(GameFile("statistic.dat")));
+		Run("call GameManager ToMainMenu", "wait 0.5");
+		Assert.Null(Shown("totalShots"));
 		Play("main_menu", "wait 0.1");
 		Assert.Equal(250, HighScoresManager.instance.GetHighscore(GameMode.simple, 0, "simple_a_plant"));
 		Assert.Equal(new[] { 250f, -50f }, StatsManager.instance.statsByMode.Single().lowDifficulty.Select(m => m.score));

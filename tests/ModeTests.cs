@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -121,28 +122,44 @@ public class ModeTests : RoundTest {
 		Assert.InRange(int.Parse(Shown("negativeScore")), 9, 10);
 	}
 
-	// Job 11: falling targets launched one after another and gone after 4 s; right click cycles the scope.
+	// Job 11: right click cycles the scope and R resets it; the rifle counts only in the round; the three kinds of target
+	// come one after another, falling ones fall, a hit one goes; R counts from 0; the results name the mode.
 	[Fact]
-	public void SniperLaunchesFallingTargetsAndZooms() {
-		Round("sniper_range");
-		Until(() => Targets().Any(t => t.name == "FallingTarget(Clone)"), 3);
-		GameObject fall = Targets().Single();
-		Vector3 start = fall.transform.position;
-		Run("wait 1");
-		Assert.NotEqual(start, fall.transform.position);
-		Shoot("FallingTarget(Clone)");
-		Assert.Equal("1", Shown("positiveScore"));
-		Run("wait 3");
-		Assert.True(fall == null);
-		Until(() => Targets().Length == 1, 2);
-		Assert.NotSame(fall, Targets().Single());
-		float[] fov = new float[3];
-		for (int i = 0; i < 3; i++) {
+	public void SniperZoomsCountsInRoundAndLaunchesEachKind() {
+		Play("sniper_range", "wait 0.1");
+		Shoot("rangeBackWall");
+		Assert.Equal(0, GameManager.getInstance.totalShots);
+		float[] fov = new float[4];
+		for (int i = 0; i < 4; i++) {
 			Run("click 1", "wait 0.1");
 			fov[i] = Camera.main.fieldOfView;
-			Assert.Equal(i < 2, Obj("sniperScope").activeInHierarchy);
+			Assert.Equal(i != 2, Obj("sniperScope").activeInHierarchy);
 		}
-		Assert.Equal(new[] { 15f, 7.5f, 60f }, fov);
+		Assert.Equal(new[] { 15f, 7.5f, 60f, 15f }, fov);
+		Run("press R", "wait 3.5");
+		Assert.Equal(60f, Camera.main.fieldOfView);
+		Assert.False(Obj("sniperScope").activeInHierarchy);
+		HashSet<string> kinds = new HashSet<string>();
+		int hits = 0;
+		for (; kinds.Count < 3; hits++) {
+			Assert.True(hits < 40);
+			Until(() => Targets().Length == 1, 3);
+			GameObject t = Targets().Single();
+			float y = t.transform.position.y;
+			Run("wait 0.3");
+			Assert.True(t.name != "FallingTarget(Clone)" || t.transform.position.y < y - 0.05f);
+			kinds.Add(t.name);
+			Shoot(t.name);
+			Assert.False(t.activeSelf);
+		}
+		Assert.Equal(hits.ToString(), Shown("positiveScore"));
+		Assert.Equal(hits, GameManager.getInstance.totalShots);
+		Run("press R", "wait 3.5");
+		Until(() => Targets().Length == 1, 3);
+		Shoot(Targets().Single().name);
+		Assert.Equal("1", Shown("positiveScore"));
+		Run("wait 181");
+		Assert.Equal("SNIPER", Shown("mode"));
 	}
 
 	// Job 12: the 360 target moves around the player.

@@ -72,25 +72,23 @@ public class OlderTests : GameTest {
 		Assert.Equal(0.1f, music.volume);
 	}
 
-	// Job 24: a mode switch picks the mode's first level and difficulty 1; a second controller removes itself.
+	// Job 24: a level keys its best score and the level list by its own name; a mode switch picks the mode's first level and difficulty 1; a second controller removes itself.
 	[Fact]
 	public void GameControllerSwitchesMode() {
 		Old("b_plant_penta");
 		GameController.difficulty = 2;
 		Run("wait 0.05");
-		Assert.Equal("b_plant_penta31", GameController.save_name);
+		Assert.Equal("b_plant_penta32", GameController.save_name);
 		string[] first = { "a_plant_simple", "hall_strafing", "b_plant_penta", "hall_reflex", "hall_classic", "hall_fastaim" };
 		for (int mode = 1; mode <= 6; mode++) {
 			GameController.difficulty = 0;
 			Run("call GameController SetGameMode " + mode, "wait 0.05");
 			Assert.Equal(first[mode - 1] + mode + "1", GameController.save_name);
 		}
-		Run("load box_long_simple", "wait 0.05");
+		Run("load b_plant_simple", "wait 0.05", "call OldSettings SetActive true", "wait 0.05");
 		Assert.Single(GameObject.FindGameObjectsWithTag("Game_Controller"));
-		Assert.Equal("a_plant_simple11", GameController.save_name);
-		GameController.difficulty = 2;
-		Run("wait 0.05");
-		Assert.Equal("a_plant_simple12", GameController.save_name);
+		Assert.Equal("b_plant_simple11", GameController.save_name);
+		Assert.Equal("b_plant_simple", Shown("LevelSelect_controller"));
 	}
 
 	// Job 25: R starts the 2 s countdown, then the 180 s round, then the results.
@@ -202,6 +200,8 @@ public class OlderTests : GameTest {
 		Shoot();
 		Assert.Equal("1", Shown("Info_Hits"));
 		Assert.Equal(-20, live.transform.position.y);
+		Shoot(live.name);
+		Assert.Equal("1", Shown("Info_Hits"));
 		Assert.Equal(q.y, Commands.Find("Debris(Clone)").transform.position.y, 3);
 		Assert.NotSame(live, Targets().Single(t => t.transform.position.y > -10));
 	}
@@ -329,7 +329,7 @@ public class OlderTests : GameTest {
 		Assert.Equal(0, shooting.zoom_now);
 		Assert.Equal(2.2f, MouseLook.XSensitivity, 3);
 		CanvasGroup scope = Get<CanvasGroup>("Scope_Controller");
-		shooting.weapon_type = 2;
+		Run("weapon 2");
 		float[] sens = { 1.1f, 0.22f, 2.2f };
 		float[] alpha = { 1, 1, 0 };
 		for (int i = 0; i < 3; i++) {

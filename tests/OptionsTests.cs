@@ -109,6 +109,7 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"gamepadActive\":true,\"gamepadSensitivity\":0.5", saved);
 		Play("main_menu", "wait 0.05", "call MainMenu ShowOptions", "call OptionsWindow ShowCrosshair", "wait 0.05");
 		Assert.Equal("2", Shown("recoilForceText"));
+		Assert.Equal("0.2", Shown("recoilRecoveryTimeText"));
 		Run("call OptionsWindow ShowSensitivity", "wait 0.05");
 		Assert.Equal("15", Shown("gamepadSens"));
 		Assert.Equal("7", Shown("sensitivityText"));
@@ -177,7 +178,7 @@ public class OptionsTests : GameTest {
 		PlayerPrefs.Save();
 		Play("main_menu", "wait 0.05");
 		Assert.Equal(1, Options.currentGame);
-		Assert.Equal(4f, Options.GetSensitivity(Game.battlefield4));
+		Assert.Equal(4f, Options.GetSensitivity(Game.paladins));
 		Assert.Equal(2, Options.crosshair);
 		Assert.Equal(0.7f, Options.soundVolume);
 		Assert.Contains("\"crosshair\":2,\"crosshairScale\":0.8", Saved());
@@ -188,7 +189,7 @@ public class OptionsTests : GameTest {
 	public void SensitivityPerGame() {
 		Play("main_menu", "wait 0.05");
 		Assert.Equal(3 * 0.44f, Options.GetSensitivity(), 4);
-		Assert.Throws<System.NullReferenceException>(() => Options.GetSensitivity(Game.paladins));
+		Assert.Equal(3f, Options.GetSensitivity(Game.paladins));
 		Options.SetSensitivity(Game.overwatch, 5);
 		Options.SetSensitivity(Game.paladins, 7);
 		Options.SetCurrentGame(1);

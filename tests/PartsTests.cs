@@ -109,19 +109,25 @@ public class PartsTests : GameTest {
 		Assert.False(Cursor.visible);
 	}
 
-	// Job 21: a shot kicks the camera pivot by the recoil force, a second one stacks, and it recovers to zero.
+	// Job 21: no kick while recoil is off; a shot kicks the camera pivot by the recoil force, a second one stacks, and it recovers to zero over the recovery time.
 	[Fact]
 	public void RecoilKickStacksAndRecovers() {
 		StartRound();
 		OptionsManager.getInstnce.recoilForce = -2;
 		Transform pivot = Commands.Find("cameraPivot").transform;
 		Run("click", "wait 0.02");
-		Assert.InRange(Angle(pivot.localEulerAngles.x), -2.01f, -1.8f);
-		Run("click", "wait 0.02");
-		Assert.InRange(Angle(pivot.localEulerAngles.x), -4.01f, -3.5f);
-		Run("wait 0.7");
 		Assert.Equal(0, Angle(pivot.localEulerAngles.x), 3);
-		Assert.Equal(2, Game.totalShots);
+		OptionsManager.getInstnce.recoilEnable = true;
+		OptionsManager.getInstnce.recoilRecoveryTime = 1;
+		Run("click", "wait 0.02");
+		Assert.InRange(Angle(pivot.localEulerAngles.x), -2.01f, -1.9f);
+		Run("click", "wait 0.02");
+		Assert.InRange(Angle(pivot.localEulerAngles.x), -4.01f, -3.8f);
+		Run("wait 1.5");
+		Assert.InRange(Angle(pivot.localEulerAngles.x), -1.2f, -0.5f);
+		Run("wait 0.6");
+		Assert.Equal(0, Angle(pivot.localEulerAngles.x), 3);
+		Assert.Equal(3, Game.totalShots);
 	}
 
 	// Job 22: listeners with 0 to 3 arguments hear their broadcasts; removing the last handler drops the event.
@@ -183,13 +189,14 @@ public class PartsTests : GameTest {
 		Assert.False(list.activeSelf);
 	}
 
-	// Job 23: each SaveLoadManager that wakes appends a line to options.cfg in the data folder.
+	// Job 23: the main menu's SaveLoadManager, and each other that wakes, appends a line to options.cfg in the data folder.
 	[Fact]
 	public void SaveLoadManagerAppendsALine() {
 		string cfg = Path.Combine(Application.dataPath, "options.cfg");
 		File.Delete(cfg);
 		try {
-			new GameObject("saveLoad").AddComponent<SaveLoadManager>();
+			Play("main_menu", "wait 0.05");
+			Assert.Same(Commands.Find("SaveLoadManager").GetComponent<SaveLoadManager>(), SaveLoadManager.getInstance);
 			SaveLoadManager last = new GameObject("saveLoad2").AddComponent<SaveLoadManager>();
 			Assert.Equal(System.Environment.NewLine + System.Environment.NewLine, File.ReadAllText(cfg));
 			Assert.Same(last, SaveLoadManager.getInstance);
