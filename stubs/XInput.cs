@@ -33,14 +33,13 @@ namespace XInputDotNetPure {
 		public float Right { get; internal set; }
 	}
 
-	// -1 to 1 on each axis.
+	// -1 to 1 on each axis; the stand-in's sticks stay centred.
 	public struct GamePadThumbSticks {
 		public struct StickValue {
 			public float X { get; internal set; }
 			public float Y { get; internal set; }
 		}
 
-		public StickValue Left { get; internal set; }
 		public StickValue Right { get; internal set; }
 	}
 
@@ -57,7 +56,6 @@ namespace XInputDotNetPure {
 			public bool connected;
 			public HashSet<string> pressed = new HashSet<string>();
 			public float leftTrigger, rightTrigger;
-			public float leftX, leftY, rightX, rightY;
 		}
 
 		static readonly string[] buttonNames = { "A", "B", "X", "Y", "Start", "LeftShoulder", "RightShoulder" };
@@ -85,11 +83,7 @@ namespace XInputDotNetPure {
 			return new GamePadState {
 				IsConnected = true,
 				Buttons = buttons,
-				Triggers = new GamePadTriggers { Left = pad.leftTrigger, Right = pad.rightTrigger },
-				ThumbSticks = new GamePadThumbSticks {
-					Left = new GamePadThumbSticks.StickValue { X = pad.leftX, Y = pad.leftY },
-					Right = new GamePadThumbSticks.StickValue { X = pad.rightX, Y = pad.rightY }
-				}
+				Triggers = new GamePadTriggers { Left = pad.leftTrigger, Right = pad.rightTrigger }
 			};
 		}
 
@@ -119,17 +113,6 @@ namespace XInputDotNetPure {
 				pads[(int)playerIndex].rightTrigger = value;
 			} else {
 				pads[(int)playerIndex].leftTrigger = value;
-			}
-		}
-
-		public static void SetThumbStick(PlayerIndex playerIndex, bool right, float x, float y) {
-			Pad pad = pads[(int)playerIndex];
-			if (right) {
-				pad.rightX = x;
-				pad.rightY = y;
-			} else {
-				pad.leftX = x;
-				pad.leftY = y;
 			}
 		}
 
