@@ -149,14 +149,14 @@ public class ModeTests : RoundTest {
 			Run("wait 0.3");
 			Assert.True(t.name != "FallingTarget(Clone)" || t.transform.position.y < y - 0.05f);
 			kinds.Add(t.name);
-			Shoot(t.name);
+			Shoot();
 			Assert.False(t.activeSelf);
 		}
 		Assert.Equal(hits.ToString(), Shown("positiveScore"));
 		Assert.Equal(hits, GameManager.getInstance.totalShots);
 		Run("press R", "wait 3.5");
 		Until(() => Targets().Length == 1, 3);
-		Shoot(Targets().Single().name);
+		Shoot();
 		Assert.Equal("1", Shown("positiveScore"));
 		Run("wait 181");
 		Assert.Equal("SNIPER", Shown("mode"));
