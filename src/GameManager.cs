@@ -78,13 +78,13 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public float accuracy {
 		get {
-			return (float)Math.Round((positiveScore / totalShots) * 100f, 2);
+			return totalShots == 0 ? 0 : (float)Math.Round((positiveScore / totalShots) * 100f, 2);
 		}
 	}
 
 	public float timePerHit {
 		get {
-			return (float)Math.Round(((difficulty != 3 ? 180f : customParams[0]) - timer) / totalShots, 2);
+			return totalShots == 0 ? 0 : (float)Math.Round(((difficulty != 3 ? 180f : customParams[0]) - timer) / totalShots, 2);
 		}
 	}
 

@@ -46,7 +46,7 @@ public class LightningGun : MonoBehaviour {
 			return;
 		}
 		
-		if(Input.GetMouseButton(0))
+		if(Input.GetMouseButton(0) && OptionsManager.getInstnce.gamepadActive == false || GamepadInput.getInstance.FireButtonPressed() && OptionsManager.getInstnce.gamepadActive)
 			laser.gameObject.SetActive(true); 
 		else
 			laser.gameObject.SetActive(false); 

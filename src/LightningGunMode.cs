@@ -80,7 +80,7 @@ public class LightningGunMode : MonoBehaviour {
 	{
 		if (isMoving && GameManager.getInstance.difficulty != 3)
 			targetPivot.localEulerAngles += new Vector3(0, (xSpeed + GameManager.getInstance.difficulty * 10) * Time.deltaTime * dirX, 0);
-		else
+		else if (isMoving)
 			targetPivot.localEulerAngles += new Vector3(0, GameManager.getInstance.customParams[1] * Time.deltaTime * dirX, 0);			
 	}
 

@@ -237,12 +237,13 @@ public partial class OptionsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Finds the set whose game matches; a game with no set makes Find return null and this call
-    /// throw.
+    /// Finds the set whose game matches; a game with no set yet reads the default 3 until
+    /// SetSensitivity adds it.
     /// </summary>
     public float GetSensitivity(Game game)
     {
-        return sensitivitySets.Find(t => t.game == game).mouseSensitivity;
+        SensitivitySet set = sensitivitySets.Find(t => t.game == game);
+        return set == null ? 3f : set.mouseSensitivity;
     }
 
     /// <summary>
@@ -260,9 +261,7 @@ public partial class OptionsManager : MonoBehaviour
             case 2: multiplier = 0.132f; break;
             case 3: multiplier = 0.183112f; break;
         }
-        // Indexes the list by currentGame rather than searching by game, so it relies on the list
-        // order matching the game index.
-        return sensitivitySets[currentGame].mouseSensitivity * multiplier;
+        return GetSensitivity((Game)currentGame) * multiplier;
     }
 
     public void SetCrosshair(int value)
@@ -433,6 +432,7 @@ public partial class OptionsManager : MonoBehaviour
         data.mouseInversionY = mouseInversionY;
         data.fpsLimit = fpsLimit;
         data.wallsColor = wallsColor;
+        data.floorColor = floorColor;
         data.linesColor = linesColor;
         data.targetsColor = targetColor;
         data.targets2Color = targetColor2;
@@ -444,7 +444,6 @@ public partial class OptionsManager : MonoBehaviour
         data.language = language;
         data.enableReflexScores = enableReflexScores;
 
-        // The floor colour is never stored, so it goes back to its field default on every load.
         File.WriteAllText(folder + "/options.dat", JsonUtility.ToJson(data));
         LoadCFG();
     }
@@ -518,6 +517,7 @@ public partial class OptionsManager : MonoBehaviour
         // Colours missing from the file come back null and get the same defaults that ResetOptions
         // uses.
         wallsColor = data.wallsColor == null ? new ColorRGBA(1f, 1f, 1f, 1f) : data.wallsColor;
+        floorColor = data.floorColor == null ? new ColorRGBA(1f, 1f, 1f, 1f) : data.floorColor;
         linesColor = data.linesColor == null ? new ColorRGBA(0f, 0f, 1f, 1f) : data.linesColor;
         targetColor = data.targetsColor == null ? new ColorRGBA(1f, 0f, 0f, 1f) : data.targetsColor;
         targetColor2 = data.targets2Color == null ? new ColorRGBA(1f, 1f, 1f, 1f) : data.targets2Color;
@@ -545,12 +545,10 @@ public partial class OptionsManager : MonoBehaviour
         GameManager.getInstance.gameUI.targeter.color = new Color(crosshairColor.r, crosshairColor.g, crosshairColor.b, crosshairColor.a);
         WeaponsManager.getInstance.SetVisibility();
 
-        // In windowed mode the stored resolution is never applied; only fullscreen is switched
-        // off.
+        // Windowed mode switches fullscreen off and then applies the stored resolution in a window.
         if (!fullScreen)
         {
             Screen.fullScreen = false;
-            return;
         }
 
         // Any aspect value other than 0 or 1 uses the 16:10 table, and resolutionIndex must be

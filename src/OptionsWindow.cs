@@ -222,12 +222,13 @@ public class OptionsWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the game label and makes it the current game in OptionsManager at once. Values outside
-    /// 0 to 3 leave the label unchanged but are still stored.
+    /// Sets the game label and that game's stored sensitivity, and makes it the current game in
+    /// OptionsManager at once. Values outside 0 to 3 leave the label unchanged but are still stored.
     /// </summary>
     public void SetGame(Int32 newValue)
     {
         gameType = (Game)newValue;
+        sensitivitySlider.value = OptionsManager.getInstnce.GetSensitivity(gameType);
 
         switch (newValue)
         {

@@ -101,9 +101,10 @@ public class Score_Controller : MonoBehaviour {
 			if (Scene_Controller.start_event == 0) {
 				Score_UI_control.alpha = 1;	
 				
-				// Average seconds per hit over elapsed round time; with zero hits the float
-				// division gives infinity or NaN.
-				time_to_hit = (Scene_Controller.round_time - Scene_Controller.real_time)/hits;			
+				// Average seconds per hit over elapsed round time; with zero hits it stays 0.
+				if (hits > 0) {
+					time_to_hit = (Scene_Controller.round_time - Scene_Controller.real_time)/hits;			
+				}
 
 
 				// Example: 20 hits and 5 misses at 500 gives 20000 − 2500 = 17500; the score can

@@ -30,7 +30,6 @@ public class StatsAdder : MonoBehaviour {
     //---------------------------------------------------------
     void OnDisable()
     {
-        // Disabling any one row empties the whole shared list, not just that row's entry.
-        statistics.Clear();
+        statistics.Remove(this);
     }
 }

@@ -110,8 +110,7 @@ public class StatsManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears every map of the given difficulty, not just one map, and does not save; the next Load
-    /// call restores the file's data.
+    /// Clears the given map's scores of the given difficulty and saves.
     /// </summary>
     public void ClearStats(GameMode mode, int difficulty, string map){
         ModeStatistic modeStat = null;
@@ -123,21 +122,22 @@ public class StatsManager : MonoBehaviour {
         }
 
         if(difficulty == 0){
-            modeStat.lowDifficulty.Clear();
+            modeStat.lowDifficulty.RemoveAll(t => t.map==map);
         }
 
         if(difficulty == 1){
-            modeStat.mediumDifficulty.Clear();
+            modeStat.mediumDifficulty.RemoveAll(t => t.map==map);
         }
 
         if(difficulty == 2){
-            modeStat.highDifficulty.Clear();
+            modeStat.highDifficulty.RemoveAll(t => t.map==map);
         }
 
         if(difficulty == 3){
-            modeStat.customDifficulty.Clear();
+            modeStat.customDifficulty.RemoveAll(t => t.map==map);
         }
-        
+
+        SaveStatistic();
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ public class StrafingMode : MonoBehaviour
     }
     public void StopMode()
     {
-        target.gameObject.SetActive(true);
+        target.gameObject.SetActive(false);
         modeStarted = false;
         isMoving = false;
         target.position = targetStartPoint;

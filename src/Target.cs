@@ -47,8 +47,8 @@ public class Target : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each enable starts a new random behaviour, so ActivateRandom runs twice when called on an
-    /// inactive object.
+    /// Each enable starts a new random behaviour; ActivateRandom on an inactive object leaves the
+    /// start to this call.
     /// </summary>
     void OnEnable(){
         ActivateRandom();
@@ -58,7 +58,10 @@ public class Target : MonoBehaviour {
 
         behIndex = UnityEngine.Random.Range(0, behaviours.Length);
 
-        gameObject.SetActive(true);
+        if(!gameObject.activeSelf){
+            gameObject.SetActive(true);
+            return;
+        }
         StartCoroutine(RunBehaviour());
 
         wpIndex = 0;
@@ -75,8 +78,8 @@ public class Target : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fires on every disable, so the normal end of a behaviour notifies SniperMode twice: once
-    /// explicitly and once from here.
+    /// Fires on every disable, so a hit and the normal end of a behaviour both notify SniperMode
+    /// from here.
     /// </summary>
     void OnDisable(){
         sniperMode.NextTargetReady();
@@ -109,7 +112,6 @@ public class Target : MonoBehaviour {
             yield return 0;
             wpIndex++;
         }
-        sniperMode.NextTargetReady();
         gameObject.SetActive(false);
         yield break;
     }

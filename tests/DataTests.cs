@@ -110,7 +110,7 @@ public class DataTests : GameTest {
 		Assert.Single(Stats.GetStats(GameMode.classic, 2, "classic_hall"));
 	}
 
-	// Job 16: ClearStats empties a difficulty in memory only; RemoveStatistic deletes the file.
+	// Job 16: ClearStats empties one map of a difficulty and saves; RemoveStatistic deletes the file.
 	[Fact]
 	public void ClearAndRemoveStatistics() {
 		Boot();
@@ -118,9 +118,8 @@ public class DataTests : GameTest {
 		Stats.AddStatistic(GameMode.penta, 1, "penta_b_plant", 20);
 		Stats.AddStatistic(GameMode.penta, 2, "penta_a_plant", 30);
 		Stats.ClearStats(GameMode.penta, 1, "penta_a_plant");
-		ModeStatistic penta = Stats.statsByMode.Find(m => m.mode == GameMode.penta);
-		Assert.Empty(penta.mediumDifficulty);
-		Assert.Single(penta.highDifficulty);
+		Assert.Empty(Stats.GetStats(GameMode.penta, 1, "penta_a_plant"));
+		Assert.Single(Stats.GetStats(GameMode.penta, 2, "penta_a_plant"));
 		Assert.Single(Stats.GetStats(GameMode.penta, 1, "penta_b_plant"));
 		Stats.RemoveStatistic();
 		Assert.False(File.Exists(GameFile("statistic.dat")));
@@ -174,14 +173,14 @@ public class DataTests : GameTest {
 		Assert.Equal(0.5f, column.slider.value, 4);
 	}
 
-	// Job 16: disabling any statistics row clears the whole shared list.
+	// Job 16: disabling a statistics row takes only that row out of the shared list.
 	[Fact]
-	public void StatsAdderListClearedOnDisable() {
+	public void StatsAdderRowLeavesListOnDisable() {
 		StatsAdder.statistics = null;
 		StatsAdder a = new GameObject("row0").AddComponent<StatsAdder>();
-		new GameObject("row1").AddComponent<StatsAdder>();
+		StatsAdder b = new GameObject("row1").AddComponent<StatsAdder>();
 		Assert.Equal(2, StatsAdder.statistics.Count);
 		a.enabled = false;
-		Assert.Empty(StatsAdder.statistics);
+		Assert.Same(b, Assert.Single(StatsAdder.statistics));
 	}
 }

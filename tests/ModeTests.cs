@@ -19,7 +19,7 @@ public class ModeTests : RoundTest {
 		Assert.Equal("12", Shown("positiveScore"));
 	}
 
-	// Job 5: the target moves sideways and stays after a hit.
+	// Job 5: the target moves sideways and stays after a hit; R hides it until the next round starts.
 	[Fact]
 	public void StrafingTargetMovesAndStays() {
 		Round("strafing_hall");
@@ -35,6 +35,10 @@ public class ModeTests : RoundTest {
 		Shoot("strafingTarget");
 		Assert.Equal("1", Shown("positiveScore"));
 		Assert.True(Obj("strafingTarget").activeSelf);
+		Run("press R", "wait 0.1");
+		Assert.False(t.gameObject.activeSelf);
+		Run("wait 3.5");
+		Assert.True(t.gameObject.activeSelf);
 	}
 
 	// Job 6: lives and level texts, miss marks for 4 s, a shrunk target costs a life, the level rises, no lives ends the round.
@@ -106,11 +110,12 @@ public class ModeTests : RoundTest {
 		Assert.Null(Shown("totalShots"));
 		Run("wait 0.8");
 		Assert.Equal("0", Shown("totalShots"));
-		Assert.Equal("NaN %", Shown("accuracy"));
+		Assert.Equal("0 %", Shown("accuracy"));
 		Assert.Empty(Targets());
 	}
 
-	// Job 10: holding the beam on the target scores 10 per second, off it misses 10 per second.
+	// Job 10: holding the beam on the target scores 10 per second, off it misses 10 per second; with the gamepad on,
+	// the laser shows for the pad's fire button, not for the mouse.
 	[Fact]
 	public void LightningGunScoresTimeOnTarget() {
 		Round("lightning_gun_hall");
@@ -120,13 +125,24 @@ public class ModeTests : RoundTest {
 		Assert.InRange(int.Parse(Shown("positiveScore")), 19, 20);
 		Run("aim missSpot", "wait 1");
 		Assert.InRange(int.Parse(Shown("negativeScore")), 9, 10);
+		OptionsManager.getInstnce.gamepadActive = true;
+		Run("pad connect", "wait 0.1");
+		Assert.False(Obj("lightningLaser").activeSelf);
+		Run("pad RightTrigger", "wait 0.016");
+		Assert.True(Obj("lightningLaser").activeSelf);
 	}
 
-	// Job 11: right click cycles the scope and R resets it; the rifle counts only in the round; the three kinds of target
+	// Job 11: a silhouette activated while hidden runs its behaviour once, to its end; right click cycles the scope and R resets it; the rifle counts only in the round; the three kinds of target
 	// come one after another, falling ones fall, a hit one goes; R counts from 0; the results name the mode.
 	[Fact]
 	public void SniperZoomsCountsInRoundAndLaunchesEachKind() {
 		Play("sniper_range", "wait 0.1");
+		GameObject silhouette = Obj("silouetteTarget");
+		silhouette.GetComponent<SilouetteTarget>().Activate();
+		Run("wait 1.5");
+		Assert.True(silhouette.activeSelf);
+		Run("wait 3");
+		Assert.False(silhouette.activeSelf);
 		Shoot("rangeBackWall");
 		Assert.Equal(0, GameManager.getInstance.totalShots);
 		float[] fov = new float[4];

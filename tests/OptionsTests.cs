@@ -95,12 +95,15 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"language\":1", Saved());
 	}
 
-	// Job 17: saving stores the sensitivity under the chosen game, recoil negated, gamepad sensitivity / 30; reopening shows them back.
+	// Job 17: a game switch shows that game's sensitivity; saving stores the sensitivity under the chosen game, recoil
+	// negated, gamepad sensitivity / 30; reopening shows them back.
 	[Fact]
 	public void SaveConvertsAndPrepareShowsBack() {
 		OpenOptions("Sensitivity");
 		Assert.False(Commands.Find("gamepadSensRow").activeSelf);
-		Run("call OptionsWindow SetGame 1", "set sensitivityText 7", "set enableGamepad true", "set gamepadSens 15", "call OptionsWindow ShowCrosshair", "set recoilForceText 2", "wait 0.05");
+		Run("set sensitivityText 9", "call OptionsWindow SetGame 1", "wait 0.05");
+		Assert.Equal("3", Shown("sensitivityText"));
+		Run("set sensitivityText 7", "set enableGamepad true", "set gamepadSens 15", "call OptionsWindow ShowCrosshair", "set recoilForceText 2", "wait 0.05");
 		Assert.True(Commands.Find("gamepadSensRow").activeSelf);
 		Run("call OptionsWindow SaveOptions", "wait 0.05");
 		string saved = Saved();
@@ -157,6 +160,7 @@ public class OptionsTests : GameTest {
 		Options.fov = 90;
 		Options.mouseInversionY = true;
 		Options.fireButton = "Button X";
+		Options.floorColor = new ColorRGBA(0.2f, 0.3f, 0.4f, 1f);
 		Options.SaveCFG();
 		Play("main_menu", "wait 0.05");
 		Assert.Equal(0.4f, Options.soundVolume);
@@ -164,6 +168,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal(90f, Options.fov);
 		Assert.True(Options.mouseInversionY);
 		Assert.Equal("Button X", Options.fireButton);
+		Assert.Equal(0.3f, Options.floorColor.g);
 	}
 
 	// Job 18: a broken options.dat falls back to the defaults, taking the older PlayerPrefs values, and is written again.
@@ -184,7 +189,8 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"crosshair\":2,\"crosshairScale\":0.8", Saved());
 	}
 
-	// Job 18: SetSensitivity updates or adds a game's set; GetSensitivity() scales the current game's by its multiplier.
+	// Job 18: SetSensitivity updates or adds a game's set; GetSensitivity() scales the current game's by its multiplier;
+	// a file with no set for the current game reads the default 3, in the window too.
 	[Fact]
 	public void SensitivityPerGame() {
 		Play("main_menu", "wait 0.05");
@@ -198,6 +204,11 @@ public class OptionsTests : GameTest {
 		Assert.Equal(7 * 0.183112f, Options.GetSensitivity(), 4);
 		Options.SaveCFG();
 		Assert.Contains("{\"game\":1,\"mouseSensitivity\":5.0},{\"game\":2,\"mouseSensitivity\":3.0},{\"game\":3,\"mouseSensitivity\":7.0}]", Saved());
+		File.WriteAllText(GameFile("options.dat"), Saved().Replace(",{\"game\":3,\"mouseSensitivity\":7.0}", ""));
+		Play("main_menu", "wait 0.05");
+		Assert.Equal(3 * 0.183112f, Options.GetSensitivity(), 4);
+		Run("call MainMenu ShowOptions", "call OptionsWindow ShowSensitivity", "wait 0.05");
+		Assert.Equal("3", Shown("sensitivityText"));
 	}
 
 	// Job 18: loading applies the screen, quality and frame settings, with fov 0, fpsLimit < 30, an empty fire button and missing colours replaced.
@@ -219,7 +230,7 @@ public class OptionsTests : GameTest {
 		File.WriteAllText(GameFile("options.dat"), "{" + sets + ",\"aspect\":0,\"resolution\":2,\"fullScreen\":false,\"quality\":0,\"fpsLimit\":100}");
 		Play("main_menu", "wait 0.05");
 		Assert.False(Screen.fullScreen);
-		Assert.Equal(1920, Screen.width);
+		Assert.Equal(1152, Screen.width);
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
 		Assert.Equal(0, QualitySettings.vSyncCount);
 		Assert.Equal(100, Application.targetFrameRate);
