@@ -18,7 +18,7 @@ public class DataTests : GameTest {
 		Play("main_menu", "wait 0.05");
 	}
 
-	// Job 15: a score is kept in highscores.dat across a reboot; only a strictly higher one replaces it.
+	// A score is kept in highscores.dat across a reboot; only a strictly higher one replaces it.
 	[Fact]
 	public void HighscoreSurvivesRebootAndOnlyAHigherOneReplaces() {
 		Boot();
@@ -38,7 +38,7 @@ public class DataTests : GameTest {
 		Assert.Equal(251, Scores.GetHighscore(GameMode.simple, 0, "simple_a_plant"));
 	}
 
-	// Job 15: the binder refuses a file holding a type other than the highscore types; the scores stay unloaded.
+	// The binder refuses a file holding a type other than the highscore types; the scores stay unloaded.
 	[Fact]
 	public void BinderRefusesForeignTypes() {
 		Boot();
@@ -55,7 +55,7 @@ public class DataTests : GameTest {
 		Assert.Equal(written, new FileInfo(path).Length);
 	}
 
-	// Job 15: defaults take the older PlayerPrefs scores; RemoveStatistic rebuilds them and saves.
+	// Defaults take the older PlayerPrefs scores; RemoveStatistic rebuilds them and saves.
 	[Fact]
 	public void DefaultsMigrateOlderScoresAndRemoveRebuilds() {
 		PlayerPrefs.SetInt("hall_classic52", 1234);
@@ -76,7 +76,7 @@ public class DataTests : GameTest {
 		Assert.True(File.Exists(GameFile("highscores.dat")));
 	}
 
-	// Job 16: scores and totals are kept in statistic.dat across a reboot.
+	// Scores and totals are kept in statistic.dat across a reboot.
 	[Fact]
 	public void StatisticsSurviveReboot() {
 		Boot();
@@ -96,7 +96,7 @@ public class DataTests : GameTest {
 		Assert.Equal(0, Stats.GetTotalStats(GameMode.sniper, 0, "sniper_range").totalShots);
 	}
 
-	// Job 16: each map keeps maxCapacity + 1 scores per difficulty, dropping its oldest.
+	// Each map keeps maxCapacity + 1 scores per difficulty, dropping its oldest.
 	[Fact]
 	public void StatisticsTrimPerMap() {
 		Boot();
@@ -110,7 +110,7 @@ public class DataTests : GameTest {
 		Assert.Single(Stats.GetStats(GameMode.classic, 2, "classic_hall"));
 	}
 
-	// Job 16: ClearStats empties one map of a difficulty and saves; RemoveStatistic deletes the file.
+	// ClearStats empties one map of a difficulty and saves; RemoveStatistic deletes the file.
 	[Fact]
 	public void ClearAndRemoveStatistics() {
 		Boot();
@@ -128,7 +128,7 @@ public class DataTests : GameTest {
 		Assert.Empty(Stats.GetStats(GameMode.penta, 1, "penta_b_plant"));
 	}
 
-	// Job 16: the CSV records: stats.csv with its header once, full_statistic.csv one line a call.
+	// The CSV records: stats.csv with its header once, full_statistic.csv one line a call.
 	[Fact]
 	public void CsvRecords() {
 		string csv = Path.Combine(Application.dataPath, "stats.csv");
@@ -157,7 +157,7 @@ public class DataTests : GameTest {
 		Assert.StartsWith("reflex;reflex_hall;2;10;8;2;80;1.5;700;01/02/2020", full[0]);
 	}
 
-	// Job 16: a column shows its value with a bar no shorter than (log10(value) + 1) * 0.04.
+	// A column shows its value with a bar no shorter than (log10(value) + 1) * 0.04.
 	[Fact]
 	public void StatisticColumnFloor() {
 		GameObject go = new GameObject("column");
@@ -173,7 +173,7 @@ public class DataTests : GameTest {
 		Assert.Equal(0.5f, column.slider.value, 4);
 	}
 
-	// Job 16: disabling a statistics row takes only that row out of the shared list.
+	// Disabling a statistics row takes only that row out of the shared list.
 	[Fact]
 	public void StatsAdderRowLeavesListOnDisable() {
 		StatsAdder.statistics = null;

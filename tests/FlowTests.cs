@@ -59,7 +59,7 @@ public abstract class RoundTest : GameTest {
 }
 
 public class FlowTests : RoundTest {
-	// Job 1: options from older PlayerPrefs keys, music, crosshair, saved language.
+	// Options from older PlayerPrefs keys, music, crosshair, saved language.
 	[Fact]
 	public void BootTakesOlderPrefsAndSavedLanguage() {
 		PlayerPrefs.SetInt("saved_game_sens", 1);
@@ -87,7 +87,7 @@ public class FlowTests : RoundTest {
 		Assert.Equal("НАЖМИТЕ R ДЛЯ СТАРТА", Shown("message"));
 	}
 
-	// Job 2: mode, custom difficulty and map reach the round; back to the menu on them; options; quit.
+	// Mode, custom difficulty and map reach the round; back to the menu on them; options; quit.
 	[Fact]
 	public void MainMenuPlaysChoiceAndComesBackOnIt() {
 		Menu(4, "Custom", "set customSlider0 30", "set customSlider3 0.5", "set maps 1");
@@ -109,7 +109,7 @@ public class FlowTests : RoundTest {
 		Assert.True(Application.isQuitRequested);
 	}
 
-	// Job 3: countdown, 180 s round with the HUD, pause, results, restart clearing the counters.
+	// Countdown, 180 s round with the HUD, pause, results, restart clearing the counters.
 	[Fact]
 	public void RoundCountsDownRunsPausesEndsAndRestarts() {
 		Play("simple_a_plant", "press R", "wait 1");
@@ -143,7 +143,7 @@ public class FlowTests : RoundTest {
 		Assert.Equal("179", Shown("timer"));
 	}
 
-	// Job 13: shots, hits, misses only while the round runs; "Fire" kicks the camera pivot by the recoil force.
+	// Shots, hits, misses only while the round runs; "Fire" kicks the camera pivot by the recoil force.
 	[Fact]
 	public void ShootingCountsAndRecoilKicks() {
 		Play("main_menu", "wait 0.1", "call MainMenu ShowOptions", "set enableRecoilToggle true", "set recoilForce 3", "call OptionsWindow SaveOptions", "wait 0.1", "load simple_a_plant", "wait 0.5");
@@ -161,7 +161,7 @@ public class FlowTests : RoundTest {
 		Assert.Equal(0, Obj("cameraPivot").transform.localEulerAngles.x, 3);
 	}
 
-	// Job 14 and boot loading: the window's figures, best score, records kept in highscores.dat and statistic.dat.
+	// Results and boot loading: the window's figures, best score, records kept in highscores.dat and statistic.dat.
 	[Fact]
 	public void ResultsShowFiguresAndRecordScores() {
 		Round("simple_a_plant");

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 public class ModeTests : RoundTest {
-	// Job 4: one target at a time; a hit hides it and another one, never the same, comes up.
+	// One target at a time; a hit hides it and another one, never the same, comes up.
 	[Fact]
 	public void SimpleShowsOneTargetAtATime() {
 		Round("simple_a_plant");
@@ -19,7 +19,7 @@ public class ModeTests : RoundTest {
 		Assert.Equal("12", Shown("positiveScore"));
 	}
 
-	// Job 5: the target moves sideways and stays after a hit; R hides it until the next round starts.
+	// The target moves sideways and stays after a hit; R hides it until the next round starts.
 	[Fact]
 	public void StrafingTargetMovesAndStays() {
 		Round("strafing_hall");
@@ -41,7 +41,7 @@ public class ModeTests : RoundTest {
 		Assert.True(t.gameObject.activeSelf);
 	}
 
-	// Job 6: lives and level texts, miss marks for 4 s, a shrunk target costs a life, the level rises, no lives ends the round.
+	// Lives and level texts, miss marks for 4 s, a shrunk target costs a life, the level rises, no lives ends the round.
 	[Fact]
 	public void ClassicLivesLevelsAndMissMarks() {
 		Round("classic_hall");
@@ -65,7 +65,7 @@ public class ModeTests : RoundTest {
 		Assert.Equal("LIVES: 0", Shown("lifesText"));
 	}
 
-	// Job 7: shotsPerLaunch shots, then the gun stops and clicks empty until the next launch.
+	// shotsPerLaunch shots, then the gun stops and clicks empty until the next launch.
 	[Fact]
 	public void PentaGunStopsAfterItsShots() {
 		Round("penta_a_plant");
@@ -86,7 +86,7 @@ public class ModeTests : RoundTest {
 		Assert.Equal("6", Shown("negativeScore"));
 	}
 
-	// Job 8: a near miss adds points and a popup; a shot while the target hides shows the miss popup.
+	// A near miss adds points and a popup; a shot while the target hides shows the miss popup.
 	[Fact]
 	public void ReflexNearMissScoresAndPopsUp() {
 		float bonus = ReflexNearMiss();
@@ -100,7 +100,7 @@ public class ModeTests : RoundTest {
 		Assert.Equal(bonus, GameManager.getInstance.additionalScore);
 	}
 
-	// Job 9: a target every 0.8 s; the round ends once the pool has none left.
+	// A target every 0.8 s; the round ends once the pool has none left.
 	[Fact]
 	public void FastAimEndsWhenPoolRunsOut() {
 		Round("fast_aim_hall", "wait 3.1");
@@ -114,7 +114,7 @@ public class ModeTests : RoundTest {
 		Assert.Empty(Targets());
 	}
 
-	// Job 10: holding the beam on the target scores 10 per second, off it misses 10 per second; with the gamepad on,
+	// Holding the beam on the target scores 10 per second, off it misses 10 per second; with the gamepad on,
 	// the laser shows for the pad's fire button, not for the mouse.
 	[Fact]
 	public void LightningGunScoresTimeOnTarget() {
@@ -132,7 +132,7 @@ public class ModeTests : RoundTest {
 		Assert.True(Obj("lightningLaser").activeSelf);
 	}
 
-	// Job 11: a silhouette activated while hidden runs its behaviour once, to its end; right click cycles the scope and R resets it; the rifle counts only in the round; the three kinds of target
+	// A silhouette activated while hidden runs its behaviour once, to its end; right click cycles the scope and R resets it; the rifle counts only in the round; the three kinds of target
 	// come one after another, falling ones fall, a hit one goes; R counts from 0; the results name the mode.
 	[Fact]
 	public void SniperZoomsCountsInRoundAndLaunchesEachKind() {
@@ -178,7 +178,7 @@ public class ModeTests : RoundTest {
 		Assert.Equal("SNIPER", Shown("mode"));
 	}
 
-	// Job 12: the 360 target moves around the player.
+	// The 360 target moves around the player.
 	[Fact]
 	public void Classic360TargetMoves() {
 		Play("classic_360", "wait 0.1");

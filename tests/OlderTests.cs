@@ -39,7 +39,7 @@ public class OlderTests : GameTest {
 		return Vector3.Dot(-t.right, (to - t.position).normalized) > 0.999f;
 	}
 
-	// Job 24: defaults written to the prefs file, best-score key from level, mode and difficulty.
+	// Defaults written to the prefs file, best-score key from level, mode and difficulty.
 	[Fact]
 	public void GameControllerWritesDefaults() {
 		Old("hall_classic", "wait 0.1");
@@ -53,7 +53,7 @@ public class OlderTests : GameTest {
 		Assert.Equal(0, PlayerPrefs.GetInt("hall_classic51", -1));
 	}
 
-	// Job 24: saved settings load into the settings fields; music volume follows saved_musvolume every frame.
+	// Saved settings load into the settings fields; music volume follows saved_musvolume every frame.
 	[Fact]
 	public void GameControllerLoadsSettings() {
 		Prefs("saved_musvolume", 0.4f);
@@ -72,7 +72,7 @@ public class OlderTests : GameTest {
 		Assert.Equal(0.1f, music.volume);
 	}
 
-	// Job 24: a level keys its best score and the level list by its own name; a mode switch picks the mode's first level and difficulty 1; a second controller removes itself.
+	// A level keys its best score and the level list by its own name; a mode switch picks the mode's first level and difficulty 1; a second controller removes itself.
 	[Fact]
 	public void GameControllerSwitchesMode() {
 		Old("b_plant_penta");
@@ -91,7 +91,7 @@ public class OlderTests : GameTest {
 		Assert.Equal("b_plant_simple", Shown("LevelSelect_controller"));
 	}
 
-	// Job 25: R starts the 2 s countdown, then the 180 s round, then the results.
+	// R starts the 2 s countdown, then the 180 s round, then the results.
 	[Fact]
 	public void RoundCountdownAndTimer() {
 		Old("a_plant_simple", "wait 0.1");
@@ -112,7 +112,7 @@ public class OlderTests : GameTest {
 		Assert.Null(Shown("Score_Shots"));
 	}
 
-	// Job 25: penta waves spawn from WayHolder, 7 shots a wave, ammo refills once the wave is gone.
+	// Penta waves spawn from WayHolder, 7 shots a wave, ammo refills once the wave is gone.
 	[Fact]
 	public void PentaWavesAndAmmo() {
 		Old("b_plant_penta", "press R", "wait 3.5");
@@ -138,7 +138,7 @@ public class OlderTests : GameTest {
 		Run("click", "wait 0.5");
 	}
 
-	// Jobs 25, 26: classic targets grow, a vanished one costs a life, levels rise every 15 s refilling lives, no lives ends the round.
+	// Classic targets grow, a vanished one costs a life, levels rise every 15 s refilling lives, no lives ends the round.
 	[Fact]
 	public void ClassicLevelsAndLives() {
 		Old("hall_classic", "press R", "wait 3.55");
@@ -159,7 +159,7 @@ public class OlderTests : GameTest {
 		Assert.NotNull(Shown("Score_Score"));
 	}
 
-	// Job 25: fast aim spawns a target every 0.4 s and ends the round at 10 targets.
+	// Fast aim spawns a target every 0.4 s and ends the round at 10 targets.
 	[Fact]
 	public void FastAimEndsAtTenTargets() {
 		Old("hall_fastaim", "press R", "wait 2.05");
@@ -173,7 +173,7 @@ public class OlderTests : GameTest {
 		Assert.Equal("176", Shown("Info_Time"));
 	}
 
-	// Job 25: Escape loads main_menu, removes the controller and resets the round state.
+	// Escape loads main_menu, removes the controller and resets the round state.
 	[Fact]
 	public void EscapeBackToMenu() {
 		Old("hall_fastaim", "press R", "wait 2.1");
@@ -186,7 +186,7 @@ public class OlderTests : GameTest {
 		Assert.Equal(0, Score_Controller.hits + Score_Controller.shoots);
 	}
 
-	// Job 26: the simple target slides along its axis; a hit switches it off, leaving debris, and another starts.
+	// The simple target slides along its axis; a hit switches it off, leaving debris, and another starts.
 	[Fact]
 	public void SimpleTargetMovesAndBreaks() {
 		Old("a_plant_simple", "press R", "wait 2.2");
@@ -206,7 +206,7 @@ public class OlderTests : GameTest {
 		Assert.NotSame(live, Targets().Single(t => t.transform.position.y > -10));
 	}
 
-	// Job 26: the strafing target faces the player turned 90 degrees, strafes in the round, waits at its start outside it.
+	// The strafing target faces the player turned 90 degrees, strafes in the round, waits at its start outside it.
 	[Fact]
 	public void StrafingTargetFacesAndMoves() {
 		Old("hall_strafing", "wait 0.5");
@@ -223,7 +223,7 @@ public class OlderTests : GameTest {
 		Assert.Equal(new Vector3(-15, 4.5f, -0.3f), t.position);
 	}
 
-	// Job 26: a penta target flies from its start and is destroyed at amplitude_max.
+	// A penta target flies from its start and is destroyed at amplitude_max.
 	[Fact]
 	public void PentaTargetDestroyedAtAmplitude() {
 		Old("b_plant_penta", "press R", "wait 2.02");
@@ -236,7 +236,7 @@ public class OlderTests : GameTest {
 		Assert.InRange(last.z, 6, 6.1f);
 	}
 
-	// Job 26: the reflex target hides until the round, then shows at new spots in turns; a hit leaves debris.
+	// The reflex target hides until the round, then shows at new spots in turns; a hit leaves debris.
 	[Fact]
 	public void ReflexTargetToggles() {
 		Old("hall_reflex", "wait 0.5");
@@ -257,7 +257,7 @@ public class OlderTests : GameTest {
 		Assert.NotNull(Commands.Find("Debris(Clone)"));
 	}
 
-	// Job 27: a round's shots (none after its end), hits, misses, accuracy and score; the best score is stored only when beaten.
+	// A round's shots (none after its end), hits, misses, accuracy and score; the best score is stored only when beaten.
 	[Fact]
 	public void ScoringAndBestScore() {
 		Old("hall_fastaim", "press R", "wait 3");
@@ -280,7 +280,7 @@ public class OlderTests : GameTest {
 		Assert.Equal(1500, PlayerPrefs.GetInt("hall_fastaim61"));
 	}
 
-	// Job 27: the price of a miss per mode.
+	// The price of a miss per mode.
 	[Theory]
 	[InlineData("hall_strafing", "-250")]
 	[InlineData("hall_reflex", "-250")]
@@ -295,7 +295,7 @@ public class OlderTests : GameTest {
 		Assert.Equal("0", Shown("Score_BestScore"));
 	}
 
-	// Job 28: crosshair and its preview sized and chosen from the settings; the dropdowns show the statics.
+	// Crosshair and its preview sized and chosen from the settings; the dropdowns show the statics.
 	[Fact]
 	public void CrosshairAndSettingsWidgets() {
 		PlayerPrefs.SetInt("saved_cross_type", 2);
@@ -321,7 +321,7 @@ public class OlderTests : GameTest {
 		Assert.Equal("box_long_simple", Shown("LevelSelect_controller"));
 	}
 
-	// Job 28: with the scoped weapon, right clicks cycle the zoom, halving then dividing the sensitivity by ten.
+	// With the scoped weapon, right clicks cycle the zoom, halving then dividing the sensitivity by ten.
 	[Fact]
 	public void ScopeZoom() {
 		Prefs("saved_sensitivity", 5);
@@ -341,7 +341,7 @@ public class OlderTests : GameTest {
 		}
 	}
 
-	// Job 28: the info board faces the player turned 90 degrees.
+	// The info board faces the player turned 90 degrees.
 	[Fact]
 	public void InfoBoardFacesPlayer() {
 		Old("a_plant_simple", "wait 0.05");

@@ -18,7 +18,7 @@ public class OptionsTests : GameTest {
 		return Commands.Find(name).GetComponent<T>();
 	}
 
-	// Job 17: the window fills from the options, shows one section at a time and saves to options.dat.
+	// The window fills from the options, shows one section at a time and saves to options.dat.
 	[Fact]
 	public void OptionsWindowFillsShowsOneSectionAndSaves() {
 		OpenOptions("Audio");
@@ -34,7 +34,7 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"soundVolume\":0.25", Saved());
 	}
 
-	// Job 17: text fields parse, clamp, take empty as 0 and leave the control unchanged on bad text.
+	// Text fields parse, clamp, take empty as 0 and leave the control unchanged on bad text.
 	[Fact]
 	public void TextFieldsParseClampAndTakeEmptyAsZero() {
 		OpenOptions("Audio");
@@ -46,7 +46,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal(1f, Control<Slider>("soundSlider").value);
 	}
 
-	// Job 17: the crosshair's name and preview; an index out of range falls back to 0.
+	// The crosshair's name and preview; an index out of range falls back to 0.
 	[Fact]
 	public void CrosshairChoiceAndFallback() {
 		Play("main_menu", "wait 0.05");
@@ -61,7 +61,7 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"crosshair\":0,\"crosshairScale\":1.0", Saved());
 	}
 
-	// Job 17: aspect and resolution captions follow the sliders; saving applies the resolution.
+	// Aspect and resolution captions follow the sliders; saving applies the resolution.
 	[Fact]
 	public void AspectAndResolution() {
 		OpenOptions("Video");
@@ -78,7 +78,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal(1600, Screen.height);
 	}
 
-	// Job 17: language and game buttons name their choice and reach the options before any save.
+	// Language and game buttons name their choice and reach the options before any save.
 	[Fact]
 	public void LanguageAndGameButtons() {
 		OpenOptions("Game");
@@ -95,7 +95,7 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"language\":1", Saved());
 	}
 
-	// Job 17: a game switch shows that game's sensitivity; saving stores the sensitivity under the chosen game, recoil
+	// A game switch shows that game's sensitivity; saving stores the sensitivity under the chosen game, recoil
 	// negated, gamepad sensitivity / 30; reopening shows them back.
 	[Fact]
 	public void SaveConvertsAndPrepareShowsBack() {
@@ -119,7 +119,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal("Overwatch", Shown("game"));
 	}
 
-	// Job 17: the fire button row takes the first pad button pressed; a key gives the old one back.
+	// The fire button row takes the first pad button pressed; a key gives the old one back.
 	[Fact]
 	public void GamepadFireButtonSelection() {
 		OpenOptions("Sensitivity");
@@ -135,7 +135,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal("Button B", Options.fireButton);
 	}
 
-	// Job 17: Reset in the window goes back to the defaults, ignoring the older PlayerPrefs values that the first start took.
+	// Reset in the window goes back to the defaults, ignoring the older PlayerPrefs values that the first start took.
 	[Fact]
 	public void ResetOptionsIgnoresOlderPrefs() {
 		PlayerPrefs.SetFloat("saved_musvolume", 0.2f);
@@ -150,7 +150,7 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"soundVolume\":0.7,\"musicVolume\":0.7", Saved());
 	}
 
-	// Job 18: options saved with SaveCFG come back on the next start.
+	// Options saved with SaveCFG come back on the next start.
 	[Fact]
 	public void OptionsSurviveReboot() {
 		Play("main_menu", "wait 0.05");
@@ -171,7 +171,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal(0.3f, Options.floorColor.g);
 	}
 
-	// Job 18: a broken options.dat falls back to the defaults, taking the older PlayerPrefs values, and is written again.
+	// A broken options.dat falls back to the defaults, taking the older PlayerPrefs values, and is written again.
 	[Fact]
 	public void BadOptionsFileFallsBackToDefaults() {
 		Play("main_menu", "wait 0.05");
@@ -189,7 +189,7 @@ public class OptionsTests : GameTest {
 		Assert.Contains("\"crosshair\":2,\"crosshairScale\":0.8", Saved());
 	}
 
-	// Job 18: SetSensitivity updates or adds a game's set; GetSensitivity() scales the current game's by its multiplier;
+	// SetSensitivity updates or adds a game's set; GetSensitivity() scales the current game's by its multiplier;
 	// a file with no set for the current game reads the default 3, in the window too.
 	[Fact]
 	public void SensitivityPerGame() {
@@ -211,7 +211,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal("3", Shown("sensitivityText"));
 	}
 
-	// Job 18: loading applies the screen, quality and frame settings, with fov 0, fpsLimit < 30, an empty fire button and missing colours replaced.
+	// Loading applies the screen, quality and frame settings, with fov 0, fpsLimit < 30, an empty fire button and missing colours replaced.
 	[Fact]
 	public void LoadAppliesSettings() {
 		Play("main_menu", "wait 0.05");
@@ -236,7 +236,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal(100, Application.targetFrameRate);
 	}
 
-	// Job 19: each of the five languages shows its own text.
+	// Each of the five languages shows its own text.
 	[Fact]
 	public void TextsInFiveLanguages() {
 		string[] texts = new string[5];
@@ -250,7 +250,7 @@ public class OptionsTests : GameTest {
 		Assert.Equal(new[] { "PRESS R TO START", "НАЖМИТЕ R ДЛЯ СТАРТА", "按 R 键开始", "R 키를 눌러 시작", "R キーでスタート" }, texts);
 	}
 
-	// Job 19: a language chosen in the window applies on the next level load.
+	// A language chosen in the window applies on the next level load.
 	[Fact]
 	public void LanguageAppliesOnNextLevelLoad() {
 		OpenOptions("Game");

@@ -20,7 +20,7 @@ public class PartsTests : GameTest {
 		return Angle(t.eulerAngles.y - before);
 	}
 
-	// Job 20: with the gamepad on, A (on release) starts the countdown, the trigger fires and Start pauses.
+	// With the gamepad on, A (on release) starts the countdown, the trigger fires and Start pauses.
 	[Fact]
 	public void GamepadStartsFiresAndPauses() {
 		Play("main_menu", "wait 0.05", "pad connect");
@@ -35,7 +35,7 @@ public class PartsTests : GameTest {
 		Assert.Equal("PAUSE", Shown("pauseTitle"));
 	}
 
-	// Job 20: a held fire button shoots on its first frame only; only the configured button fires.
+	// A held fire button shoots on its first frame only; only the configured button fires.
 	[Fact]
 	public void GamepadFireEdgesAndConfiguredButton() {
 		StartRound();
@@ -57,7 +57,7 @@ public class PartsTests : GameTest {
 		Assert.Equal(2, Game.totalShots);
 	}
 
-	// Job 20: a pad plugged into another slot is found.
+	// A pad plugged into another slot is found.
 	[Fact]
 	public void GamepadFoundInAnotherSlot() {
 		Play("simple_a_plant", "wait 0.05");
@@ -68,7 +68,7 @@ public class PartsTests : GameTest {
 		Assert.Equal("PAUSE", Shown("pauseTitle"));
 	}
 
-	// Job 21: the mouse turns the player by the current game's sensitivity, scaled by fov over the option's fov; inversion flips it.
+	// The mouse turns the player by the current game's sensitivity, scaled by fov over the option's fov; inversion flips it.
 	[Fact]
 	public void MouseLookSensitivityInversionAndFov() {
 		Play("simple_a_plant");
@@ -93,7 +93,7 @@ public class PartsTests : GameTest {
 		Assert.Equal(-1.98f, Turned(player, yaw), 2);
 	}
 
-	// Job 21: holding H frees the cursor and stops the look; letting go locks it again.
+	// Holding H frees the cursor and stops the look; letting go locks it again.
 	[Fact]
 	public void HoldingHFreesTheCursor() {
 		Play("simple_a_plant", "wait 0.05");
@@ -109,7 +109,7 @@ public class PartsTests : GameTest {
 		Assert.False(Cursor.visible);
 	}
 
-	// Job 21: no kick while recoil is off; a shot kicks the camera pivot by the recoil force, a second one stacks, and it recovers to zero over the recovery time.
+	// No kick while recoil is off; a shot kicks the camera pivot by the recoil force, a second one stacks, and it recovers to zero over the recovery time.
 	[Fact]
 	public void RecoilKickStacksAndRecovers() {
 		StartRound();
@@ -130,7 +130,7 @@ public class PartsTests : GameTest {
 		Assert.Equal(3, Game.totalShots);
 	}
 
-	// Job 22: listeners with 0 to 3 arguments hear their broadcasts; removing the last handler drops the event.
+	// Listeners with 0 to 3 arguments hear their broadcasts; removing the last handler drops the event.
 	[Fact]
 	public void MessengerBroadcastsToListeners() {
 		string heard = "";
@@ -161,7 +161,7 @@ public class PartsTests : GameTest {
 			Assert.False(MessengerInternal.eventTable.ContainsKey(e));
 	}
 
-	// Job 22: required listener missing, another signature added, removed or broadcast with 3 arguments all throw.
+	// Required listener missing, another signature added, removed or broadcast with 3 arguments all throw.
 	[Fact]
 	public void MessengerRefusesWrongUse() {
 		Callback h = () => { };
@@ -179,7 +179,7 @@ public class PartsTests : GameTest {
 		}
 	}
 
-	// Job 23: a pointer down on the dropdown's open list hides it.
+	// A pointer down on the dropdown's open list hides it.
 	[Fact]
 	public void HideListHidesOnPointerDown() {
 		Play("main_menu", "wait 0.05", "call MainMenu SetActive false", "call ModeSelectWindow SetActive true", "wait 0.05");
@@ -189,7 +189,7 @@ public class PartsTests : GameTest {
 		Assert.False(list.activeSelf);
 	}
 
-	// Job 23: the main menu's SaveLoadManager, and each other that wakes, appends a line to options.cfg in the data folder.
+	// The main menu's SaveLoadManager, and each other that wakes, appends a line to options.cfg in the data folder.
 	[Fact]
 	public void SaveLoadManagerAppendsALine() {
 		string cfg = Path.Combine(Application.dataPath, "options.cfg");
@@ -205,7 +205,7 @@ public class PartsTests : GameTest {
 		}
 	}
 
-	// Job 23: a reflex score shows its sign, then rises 1 and fades out over 2 s.
+	// A reflex score shows its sign, then rises 1 and fades out over 2 s.
 	[Fact]
 	public void ReflexScoreShowsAndFades() {
 		GameObject go = new GameObject("score");
