@@ -163,15 +163,15 @@ public class HighScoresManager : MonoBehaviour {
 		// listed in modeMaps under that mode, or Find returns null and the assignment throws.
 		for(int i = 0; i < 3; i++) {
 			if(PlayerPrefs.HasKey("a_plant_simple1" + i.ToString()))
-				scores.Find(t => t.mode == default(GameMode) && t.difficulty == i && t.map == "simple_a_plant").score = PlayerPrefs.GetInt("a_plant_simple1" + i.ToString());
+				scores.Find(t => t.mode == GameMode.simple && t.difficulty == i && t.map == "simple_a_plant").score = PlayerPrefs.GetInt("a_plant_simple1" + i.ToString());
 		}
 		for(int i = 0; i < 3; i++) {
 			if(PlayerPrefs.HasKey("b_plant_simple1" + i.ToString()))
-				scores.Find(t => t.mode == default(GameMode) && t.difficulty == i && t.map == "simple_b_plant").score = PlayerPrefs.GetInt("b_plant_simple1" + i.ToString());
+				scores.Find(t => t.mode == GameMode.simple && t.difficulty == i && t.map == "simple_b_plant").score = PlayerPrefs.GetInt("b_plant_simple1" + i.ToString());
 		}
 		for(int i = 0; i < 3; i++) {
 			if(PlayerPrefs.HasKey("box_long_simple1" + i.ToString()))
-				scores.Find(t => t.mode == default(GameMode) && t.difficulty == i && t.map == "simple_box_long").score = PlayerPrefs.GetInt("box_long_simple1" + i.ToString());
+				scores.Find(t => t.mode == GameMode.simple && t.difficulty == i && t.map == "simple_box_long").score = PlayerPrefs.GetInt("box_long_simple1" + i.ToString());
 		}
 
 		for(int i = 0; i < 3; i++) {
