@@ -66,9 +66,8 @@ public class SniperMode : MonoBehaviour, IMode
     {
         if (!modeStarted) return;
 
-        // State 0 is compared as a number. When the current target is no longer active, the pause
-        // timer starts.
-        if (state == 0)
+        // When the current target is no longer active, the pause timer starts.
+        if (state == SniperModeState.checkTargetActive)
         {
             if (!CheckTargetsActive())
             {
@@ -114,7 +113,7 @@ public class SniperMode : MonoBehaviour, IMode
     void LaunchFallTarget()
     {
         int rand = UnityEngine.Random.Range(0, fallTargetPlaces.Length);
-        fallTarget = GameObject.Instantiate(fallingTargetPrefab) as GameObject;
+        fallTarget = GameObject.Instantiate(fallingTargetPrefab);
         fallTarget.transform.position = fallTargetPlaces[rand].transform.position;
         fallTarget.transform.rotation = fallTargetPlaces[rand].transform.rotation;
         // The target is pushed along the negative right axis of its spawn point, so the spawn
@@ -127,10 +126,9 @@ public class SniperMode : MonoBehaviour, IMode
     void LaunchSilouetteTarget()
     {
         int rand = UnityEngine.Random.Range(0, silouetteTargetPlaces.Length);
-        // The random value is written into the x coordinate. The y and z values come from the
-        // chosen place.
-        float randZ = UnityEngine.Random.Range(-30, 30);
-        silouetteTarget.transform.position = new Vector3(randZ, silouetteTargetPlaces[rand].transform.position.y, silouetteTargetPlaces[rand].transform.position.z);
+        // The y and z values come from the chosen place.
+        float randX = UnityEngine.Random.Range(-30, 30);
+        silouetteTarget.transform.position = new Vector3(randX, silouetteTargetPlaces[rand].transform.position.y, silouetteTargetPlaces[rand].transform.position.z);
         silouetteTarget.gameObject.GetComponent<SilouetteTarget>().Activate();
     }
     void LaunchScaleTarget()
