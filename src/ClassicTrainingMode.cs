@@ -73,7 +73,7 @@ public class ClassicTrainingMode : MonoBehaviour, IMode {
 	/// </summary>
 	void ScreenHitted (RaycastHit hit)
 	{
-		GameObject objMiss = Instantiate(missPrefab) as GameObject;
+		GameObject objMiss = Instantiate(missPrefab);
 		objMiss.transform.parent = hit.transform;
 		objMiss.transform.localEulerAngles = Vector3.zero;
 		objMiss.SetActive(true);
