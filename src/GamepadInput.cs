@@ -53,17 +53,18 @@ public class GamepadInput : MonoBehaviour {
 
 	/// <summary>
 	/// True on every frame while the button named by OptionsManager.fireButton is held. The name is
-	/// matched against the enum member name. A trigger counts as held at any value above zero.
+	/// matched against the GamepadFireButtons labels. A trigger counts as held at any value above
+	/// zero.
 	/// </summary>
 	public bool FireButtonPressed() {
-		if(state.Buttons.A == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A.ToString() ||
-			state.Buttons.B == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B.ToString() ||
-			state.Buttons.X == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X.ToString() ||
-			state.Buttons.Y == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y.ToString() ||
-			state.Triggers.Left > 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger.ToString() ||
-			state.Triggers.Right > 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger.ToString() ||
-			state.Buttons.LeftShoulder == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper.ToString() ||
-			state.Buttons.RightShoulder == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper.ToString())
+		if(state.Buttons.A == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A ||
+			state.Buttons.B == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B ||
+			state.Buttons.X == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X ||
+			state.Buttons.Y == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y ||
+			state.Triggers.Left > 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger ||
+			state.Triggers.Right > 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger ||
+			state.Buttons.LeftShoulder == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper ||
+			state.Buttons.RightShoulder == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper)
 			return true;
 
 		return false;
@@ -73,14 +74,14 @@ public class GamepadInput : MonoBehaviour {
 	/// zero.
 	/// </summary>
 	public bool FireButtonReleased() {
-		if(state.Buttons.A == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A.ToString() ||
-			state.Buttons.B == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B.ToString() ||
-			state.Buttons.X == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X.ToString() ||
-			state.Buttons.Y == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y.ToString() ||
-			state.Triggers.Left == 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger.ToString()||
-			state.Triggers.Right == 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger.ToString() ||
-			state.Buttons.LeftShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper.ToString() ||
-			state.Buttons.RightShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper.ToString())
+		if(state.Buttons.A == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A ||
+			state.Buttons.B == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B ||
+			state.Buttons.X == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X ||
+			state.Buttons.Y == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y ||
+			state.Triggers.Left == 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger||
+			state.Triggers.Right == 0.0f && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger ||
+			state.Buttons.LeftShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper ||
+			state.Buttons.RightShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper)
 			return true;
 
 		return false;
@@ -91,14 +92,14 @@ public class GamepadInput : MonoBehaviour {
 	/// </summary>
 	public bool FireButtonDown() {
 
-		if((state.Buttons.A == ButtonState.Pressed && prevState.Buttons.A == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A.ToString() ||
-			(state.Buttons.B == ButtonState.Pressed && prevState.Buttons.B == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B.ToString()||
-			(state.Buttons.X == ButtonState.Pressed && prevState.Buttons.X == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X.ToString()||
-			(state.Buttons.Y == ButtonState.Pressed && prevState.Buttons.Y == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y.ToString()||
-			(state.Triggers.Left > 0.0f && prevState.Triggers.Left == 0.0f) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger.ToString()||
-			(state.Triggers.Right > 0.0f && prevState.Triggers.Right == 0.0f) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger.ToString() ||
-			(state.Buttons.LeftShoulder == ButtonState.Pressed && prevState.Buttons.LeftShoulder == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper.ToString()||
-			(state.Buttons.RightShoulder == ButtonState.Pressed && prevState.Buttons.RightShoulder == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper.ToString())
+		if((state.Buttons.A == ButtonState.Pressed && prevState.Buttons.A == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A ||
+			(state.Buttons.B == ButtonState.Pressed && prevState.Buttons.B == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B||
+			(state.Buttons.X == ButtonState.Pressed && prevState.Buttons.X == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X||
+			(state.Buttons.Y == ButtonState.Pressed && prevState.Buttons.Y == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y||
+			(state.Triggers.Left > 0.0f && prevState.Triggers.Left == 0.0f) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger||
+			(state.Triggers.Right > 0.0f && prevState.Triggers.Right == 0.0f) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger ||
+			(state.Buttons.LeftShoulder == ButtonState.Pressed && prevState.Buttons.LeftShoulder == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper||
+			(state.Buttons.RightShoulder == ButtonState.Pressed && prevState.Buttons.RightShoulder == ButtonState.Released) && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper)
 			return true;
 
 		return false;

@@ -384,7 +384,7 @@ public partial class OptionsManager : MonoBehaviour
         fpsLimit = 300;
         gamepadActive = false;
         gamepadSensitivity = 0.1f;
-        fireButton = GamepadFireButtons.Right_Trigger.ToString();
+        fireButton = GamepadFireButtons.Right_Trigger;
         lightningGunSound = true;
         language = LocalizationLanguage.english;
         recoilEnable = false;

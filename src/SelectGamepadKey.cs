@@ -25,7 +25,7 @@ public class SelectGamepadKey : MonoBehaviour
         // text is what gets saved as the fire button, so it must match a GamepadFireButtons value.
         if (GamepadInput.getInstance.state.Buttons.A == ButtonState.Pressed)
         {
-            fireButtonText.text = "Button A";
+            fireButtonText.text = GamepadFireButtons.Button_A;
             enabled = false;
             return;
         }
