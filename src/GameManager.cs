@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour {
 	public GameObject CurentModeController {
 		get {
 			if(currentModeController == null)
-				currentModeController = currentModeController = GameObject.FindGameObjectWithTag("ModeController");
+				currentModeController = GameObject.FindGameObjectWithTag("ModeController");
 
 			return currentModeController;
 		}

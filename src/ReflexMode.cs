@@ -122,10 +122,9 @@ public class ReflexMode : MonoBehaviour, IMode
         // The score popups and points run only while enableReflexScores is false.
         if (!OptionsManager.getInstnce.enableReflexScores)
         {
-            float point = GameManager.getInstance.modeMaps.Find(t => t.mode == GameMode.reflex).pointsPerHit;
             ReflexScore sc = Instantiate<ReflexScore>(scorePrefab);
             sc.transform.position = target.transform.position;
-            sc.Show((int)point, Color.green);
+            sc.Show(GameManager.getInstance.modeMaps.Find(t => t.mode == GameMode.reflex).pointsPerHit, Color.green);
             sc.gameObject.SetActive(true);
             sc.transform.eulerAngles = target.transform.eulerAngles;
             Destroy(sc.gameObject, 2);

@@ -148,7 +148,6 @@ public class StatsManager : MonoBehaviour {
             statsByMode.Add(new ModeStatistic(_mode));
         }
         var modeStat = statsByMode.Find(t => t.mode == _mode);
-        List<MatchStatistic> stats = new List<MatchStatistic>();
 
         switch(_difficulty){
             case 0:
