@@ -19,10 +19,9 @@ public class LightningGun : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Despite the name, the component ends up enabled when val is true. The counters are cleared
-	/// either way.
+	/// Enables or disables the component; the counters are cleared either way.
 	/// </summary>
-	public void Deactivate(bool val) {
+	public void SetActive(bool val) {
 		points = 1.0f;
 		enabled = val;
 		laser.gameObject.SetActive(false); 

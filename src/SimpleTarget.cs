@@ -9,7 +9,7 @@ public class SimpleTarget : MonoBehaviour {
     public MovingAxis moveAxis;
     public float distance;
 
-    private float speed;
+    private float legTime;
     private float timer;
 
     private bool isForward;
@@ -47,9 +47,8 @@ public class SimpleTarget : MonoBehaviour {
     }
 
     public void SetSpeed(float factor){
-        // Despite its name, speed holds the seconds per leg. For example, a distance of 4 and a
-        // factor of 2 give 2 seconds per leg.
-        speed = Vector3.Distance(basePos, finPos)/ factor;
+        // Seconds per leg: a distance of 4 and a factor of 2 give 2 seconds.
+        legTime = Vector3.Distance(basePos, finPos)/ factor;
     }
 
     public void Activate(){
@@ -69,15 +68,15 @@ public class SimpleTarget : MonoBehaviour {
     }
 
     void Update () {
-        if(Time.time > timer + speed){
+        if(Time.time > timer + legTime){
             isForward = !isForward;
             timer = Time.time;
         }
 
         if(isForward){
-            transform.localPosition = Vector3.Lerp(basePos, finPos, (Time.time - timer) / speed);
+            transform.localPosition = Vector3.Lerp(basePos, finPos, (Time.time - timer) / legTime);
         }else{
-            transform.localPosition = Vector3.Lerp(finPos, basePos, (Time.time - timer) / speed);
+            transform.localPosition = Vector3.Lerp(finPos, basePos, (Time.time - timer) / legTime);
         }
     }
 }

@@ -37,7 +37,7 @@ public class WeaponsManager : MonoBehaviour {
 			weapons[i].SetActive(i == index);
 
 		weapons[0].GetComponent<SniperRifle>().SetActive(index == 0);
-		weapons[1].GetComponent<LightningGun>().Deactivate(index == 1);
+		weapons[1].GetComponent<LightningGun>().SetActive(index == 1);
 		weapons[2].GetComponent<UsualGun>().SetActive(index == 2);
 
 		SetVisibility();
