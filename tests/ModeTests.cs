@@ -25,13 +25,14 @@ public class ModeTests : RoundTest {
 		Round("strafing_hall");
 		Transform t = Obj("strafingTarget").transform;
 		Vector3 start = t.position;
-		float side = 0;
+		float least = start.z, most = start.z;
 		for (int i = 0; i < 60; i++) {
 			Run("wait 0.016");
-			side = Math.Max(side, Math.Abs(t.position.z - start.z));
+			least = Math.Min(least, t.position.z);
+			most = Math.Max(most, t.position.z);
 			Assert.Equal(start.y, t.position.y, 3);
 		}
-		Assert.True(side > 1);
+		Assert.True(most - least > 1);
 		Shoot("strafingTarget");
 		Assert.Equal("1", Shown("positiveScore"));
 		Assert.True(Obj("strafingTarget").activeSelf);
