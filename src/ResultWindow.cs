@@ -98,8 +98,8 @@ public class ResultWindow : MonoBehaviour
 
         // Elapsed time is duration minus the timer left, divided by shots. Example: 180 - 60 = 120
         // s over 60 shots gives 2 SEC. With zero shots both figures show 0.
-        avgTimePerHit.text = (GameManager.getInstance.totalShots == 0 ? 0 : Math.Round(((gameDuration) - GameManager.getInstance.timer) / GameManager.getInstance.totalShots, 2)) + " SEC.";
-        accuracy.text = (GameManager.getInstance.totalShots == 0 ? 0 : Math.Round((GameManager.getInstance.positiveScore / GameManager.getInstance.totalShots) * 100f, 2)) + " %";
+        avgTimePerHit.text = GameManager.getInstance.timePerHit + " SEC.";
+        accuracy.text = GameManager.getInstance.accuracy + " %";
 
         // Find returns null when no entry has this mode, and the next line would then throw.
         var modemaps = GameManager.getInstance.modeMaps.Find(t => t.mode == GameManager.getInstance.gameMode);
