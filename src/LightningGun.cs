@@ -45,23 +45,21 @@ public class LightningGun : MonoBehaviour {
 			return;
 		}
 		
-		if(Input.GetMouseButton(0) && OptionsManager.getInstnce.gamepadActive == false || GamepadInput.getInstance.FireButtonPressed() && OptionsManager.getInstnce.gamepadActive)
-			laser.gameObject.SetActive(true); 
-		else
-			laser.gameObject.SetActive(false); 
-
-		// The beam sound plays only on the mouse path.
+		// The laser shows for the input that fires the beam; the beam sound plays only on the mouse path.
 		if(Input.GetMouseButton(0) && OptionsManager.getInstnce.gamepadActive == false) {
 			
+			laser.gameObject.SetActive(true); 
 			Beam();
 			if(OptionsManager.getInstnce.lightningGunSound)
 				sound.volume = OptionsManager.getInstnce.soundVolume;
 			
 		} else if(GamepadInput.getInstance.FireButtonPressed() && OptionsManager.getInstnce.gamepadActive) {
 			
+			laser.gameObject.SetActive(true); 
 			Beam();
 		
 		} else {
+			laser.gameObject.SetActive(false); 
 			sound.volume = 0;
 		}
 
