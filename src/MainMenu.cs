@@ -10,12 +10,12 @@ public class MainMenu : MonoBehaviour {
     /// </summary>
     void Start () {
 		if(!GameManager.getInstance.firstRun){
-            int val = GameManager.getInstance.difficulty;
+            int difficulty = GameManager.getInstance.difficulty;
             string map = GameManager.getInstance.map;
             this.gameObject.SetActive(false);
             modeSelect.ShowGameMode((int)GameManager.getInstance.gameMode);
 
-            switch(val){
+            switch(difficulty){
                 case 0:
                     modeSelect.SetLowDifficulty();
                     break;

@@ -134,14 +134,14 @@ public class ReflexMode : MonoBehaviour, IMode
     {
         // Random.Range with ints excludes the upper bound, so any collider index can be picked. An
         // empty array would throw.
-        BoxCollider pos = centerPoint[Random.Range(0, centerPoint.Length)];
+        BoxCollider screen = centerPoint[Random.Range(0, centerPoint.Length)];
         // The target is parented to the chosen collider, so the offsets below are local. They lie
         // within the box's y and z half-sizes, and x stays on the collider's centre plane.
-        target.transform.parent = pos.transform;
+        target.transform.parent = screen.transform;
         target.transform.localEulerAngles = Vector3.zero;
         Vector3 target_pos = Vector3.zero;
-        target_pos.y += Random.Range(-pos.size.y / 2, pos.size.y / 2);
-        target_pos.z += Random.Range(-pos.size.z / 2, pos.size.z / 2);
+        target_pos.y += Random.Range(-screen.size.y / 2, screen.size.y / 2);
+        target_pos.z += Random.Range(-screen.size.z / 2, screen.size.z / 2);
         target.transform.localPosition = target_pos;
         target.SetActive(true);
         if (GameManager.getInstance.difficulty != 3)

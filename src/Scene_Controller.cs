@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class Scene_Controller : MonoBehaviour {
 	public GameObject[] WayHolder;
-	int var_targets = 0;
+	int target_count = 0;
 	float spawn_timer;
 	float spawn_time = 2.0f;
 	int spawn_randomed = 0;
@@ -227,7 +227,7 @@ public class Scene_Controller : MonoBehaviour {
 				game_start = 1;
 				start_event = 0;
 
-				var_targets = 0;
+				target_count = 0;
 				spawn_timer = 0.0f;
 				spawn_time = 2.0f;
 				spawn_randomed = 0;
@@ -240,15 +240,15 @@ public class Scene_Controller : MonoBehaviour {
 		}
 
 		if(game_start == 1){
-			var_targets = GameObject.FindGameObjectsWithTag("Target").Length;
+			target_count = GameObject.FindGameObjectsWithTag("Target").Length;
 
 			// When every target of a wave is gone, a new wave starts and ammo refills to 7.
-			if(var_targets < 1){
+			if(target_count < 1){
 				need_spawn = 1;
 				ammo = 7;
 			}
 
-			if(var_targets < WayHolder.Length ){
+			if(target_count < WayHolder.Length ){
 				if(need_spawn == 1){
 					if (spawn_timer <= 0){	
 						if(spawn_randomed == 0) {
@@ -263,10 +263,10 @@ public class Scene_Controller : MonoBehaviour {
 							spawn_randomed = 1;
 						}
 						if (spawn_delay <= 0) {
-							if (var_targets < WayHolder.Length) {
+							if (target_count < WayHolder.Length) {
 								// One target per spawn delay of 0.15 to 0.3 s, in shuffled order,
 								// until each point has one.
-								Instantiate (WayHolder [var_targets]);
+								Instantiate (WayHolder [target_count]);
 								spawn_delay = Random.Range (0.15f, 0.3f);
 							}
 						} else {
