@@ -40,7 +40,7 @@ public class CrossAirPreview : MonoBehaviour {
 		
 		// Adds back the difference from unit world scale, pushing the local scale toward a lossy
 		// scale of one so the parent canvas scaling does not change the preview size.
-		tmp_scale = new Vector3 (1, 1, 1) - rt.lossyScale;
+		tmp_scale = Vector3.one - rt.lossyScale;
 		
 		rt.localScale += tmp_scale;
 	}
