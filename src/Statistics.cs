@@ -78,7 +78,7 @@ public class TotalStatistic
     public string map;
     public float bestScore;
     /// <summary>
-    /// Count of matches played.
+    /// Seconds played, summed over matches.
     /// </summary>
     public float totatallyPlayed;
     public float totalShots;
